@@ -9,8 +9,8 @@ public class ManagerGame : MonoBehaviour
     public GameObject brick;
     public GameObject boom;
     public GameObject bullet;
-    public Wall wallLeft;
-    public Wall wallRight;
+    public Limit wallLeft;
+    public Limit wallRight;
     private static ManagerGame instance;
     public Material[] materials;
 

@@ -262,7 +262,7 @@ public class ManagerMenu : MonoBehaviour {
                                               "<br/>" +
                                               "- Translated in Portuguese-Brazilian by Casey Doe and Robin Roe." +
                                               "<br/><br/>");
-
+        FishScroll.Popup(textAbout);
     }
 
     private void onClickBtnFeedback()

@@ -1,5 +1,5 @@
 using UnityEngine;
-using AndroidPlugin.GameServices.Quests;
+using Quest = AndroidPlugin.GameServices.Quests.Quest;
 
 /// <summary>
 /// Home screen. Quest state and its label are static, so they outlive this component; Start
@@ -78,13 +78,13 @@ public class MenuHome : MonoBehaviour {
 			return;
 		}
 
-		if (currentQuest.state == Quest.State.COMPLETED)
+		if (currentQuest.state == Quest.State.STATE_COMPLETED)
 		{
 			ClearCurrentQuest();
 			return;
 		}
 
-		if (currentQuest.state == Quest.State.ACCEPTED)
+		if (currentQuest.state == Quest.State.STATE_ACCEPTED)
 		{
 			questLabel.text = "New quest available :\n'"+currentQuest.name + "'";
 			questLabel.gameObject.SetActiveRecursively(true);

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIPanel: a plain marker component.
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+}

@@ -1,0 +1,29 @@
+// Stand-in for the game engine's Application (UnityEngine): level loads, quit, URLs, data path and the pause message.
+using System;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        public static string loadedLevelName { get { return Engine.levelName; } }
+        public static string persistentDataPath { get { return Engine.DataPath; } }
+
+        public static void LoadLevel(string name) { Engine.pendingLevel = name; }
+
+        public static AsyncOperation LoadLevelAsync(string levelName)
+        {
+            LoadLevel(levelName);
+            return new AsyncOperation();
+        }
+
+        public static void Quit() { Engine.QuitRequested = true; }
+        public static void OpenURL(string url) { Console.WriteLine("[url] " + url); }
+
+        public static void SendPause(bool paused)
+        {
+            foreach (Component c in Engine.components.ToArray())
+                if (c.awoken && !c.destroyed && c.go.activeInHierarchy)
+                    Engine.Call(c, "OnApplicationPause", true, paused);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for the game engine's Renderer, TrailRenderer, Material and Skybox (UnityEngine): state only, no rendering.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public Material material { get; set; }
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+    }
+
+    public class TrailRenderer : Renderer
+    {
+        public float time, endWidth;
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Texture mainTexture;
+
+        public Material(string name) { this.name = name; }
+    }
+
+    public class Skybox : Behaviour
+    {
+        public Material material = new Material("Skybox");
+    }
+}
