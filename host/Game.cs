@@ -253,8 +253,11 @@ public static class Game
     {
         UICheckbox check = g.GetComponent<UICheckbox>();
         string sprite = g.GetComponent<UISprite>()?.spriteName ?? "";
+        Texture icon = g.GetComponent<UITexture>()?.mainTexture;
         if (check != null)
             return check.isChecked ? " on" : " off";
+        if (icon != null)
+            return " (" + (string.IsNullOrEmpty(icon.name) ? "icon " + icon.width + "x" + icon.height : icon.name) + ")";
         return sprite.StartsWith("level_") || sprite.StartsWith("pack_") ? " " + sprite.Substring(sprite.IndexOf('_') + 1) : "";
     }
 

@@ -316,6 +316,7 @@ static partial class Scenes
         settings.btnAbout = Button("BtnAbout", st.transform, mgr, "onClickBtnAbout", "About", 0, -150);
         Button("BtnFeedback", st.transform, mgr, "onClickBtnFeedback", "Feedback", 0, -250);
         settings.btnRestore = Button("BtnRestore", st.transform, mgr, "onClickBtnRestore", "Restore purchases", 0, -350);
+        GameObject removeAds = Button("BtnRemoveAds", st.transform, mgr, "onClickBtnRemove", "Remove ads", 0, -450);
         settings.btnBack = Back(st.transform, mgr);
 
         GameObject q = Panel("PanelQuit", r, HIDE);
@@ -345,7 +346,7 @@ static partial class Scenes
         menu.lblBestScoreArcade = mode.lblArcade.GetComponent<UILabel>();
         menu.listPacks = packs;
         menu.listLevels = levels;
-        menu.btnRemoveAds = shop.btnRemove;
+        menu.btnRemoveAds = removeAds;
         menu.gpgsDialog = dialog;
         menu.labelConnectGooglePlus = gl[0];
         menu.labelAchievements = gl[1];
