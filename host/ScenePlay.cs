@@ -215,9 +215,8 @@ static partial class Scenes
         GameObject boom = Obj("Boom", prefabs);
         boom.AddComponent<ParticleSystem>();
         boom.AddComponent<Boom>();
-        GameObject bullet = Box("Bullet", prefabs, 0, 0, 0.3f, 1, "Bullet");
+        GameObject bullet = Trigger(Box("Bullet", prefabs, 0, 0, 0.3f, 1, "Bullet"));
         bullet.transform.localRotation = Quaternion.Euler(0, 0, 180);
-        Body(bullet, true);
         bullet.AddComponent<Bullet>();
         UISprite icon = Sprite("BonusIcon", prefabs, "");
 
