@@ -6,7 +6,6 @@ public enum AdPos
 {
 	CENTER = 0,
 	LEFT = 1,
-	RIGHT = 2,
 	TOP = 4,
 	BOTTOM = 8,
 	PO_BOTTOM = 16,

@@ -125,7 +125,7 @@ namespace AndroidPlugin
 
 			public class Quest
 			{
-				public enum State { STATE_UPCOMING, STATE_OPEN, STATE_ACCEPTED, STATE_COMPLETED, STATE_EXPIRED, STATE_FAILED }
+				public enum State { STATE_UPCOMING, STATE_OPEN, STATE_ACCEPTED, STATE_COMPLETED }
 
 				public string id, name, description;
 				public State state;

@@ -6,7 +6,6 @@ public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200, cellHeight = 200;
     public int maxPerLine;
-    public bool sorted;
     public bool repositionNow;
 
     void Update()
@@ -23,7 +22,6 @@ public class UIGrid : MonoBehaviour
         List<Transform> children = new List<Transform>();
         foreach (Transform child in transform)
             if (child.gameObject.activeSelf) children.Add(child);
-        if (sorted) children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
         for (int i = 0; i < children.Count; i++)
         {
             int x = maxPerLine > 0 ? i % maxPerLine : i, y = maxPerLine > 0 ? i / maxPerLine : 0;

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop;
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }

@@ -6,7 +6,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         float aspectSet;
-        public float fieldOfView = 60, orthographicSize = 5, nearClipPlane = 0.3f;
+        public float fieldOfView = 60, orthographicSize = 5;
         public bool orthographic;
 
         public float aspect
@@ -39,7 +39,7 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 p)
         {
-            Vector3 o = ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane));
+            Vector3 o = ScreenToWorldPoint(new Vector3(p.x, p.y, 0.3f));
             return new Ray(o, orthographic ? transform.rotation * Vector3.forward : o - transform.position);
         }
     }

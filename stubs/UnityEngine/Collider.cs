@@ -12,16 +12,14 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
         public override Bounds bounds
         {
             get
             {
-                Vector3 s = transform.lossyScale;
-                Vector3 w = Vector3.Scale(size, s);
-                return new Bounds(transform.position + Vector3.Scale(center, s), new Vector3(Math.Abs(w.x), Math.Abs(w.y), Math.Abs(w.z)));
+                Vector3 w = Vector3.Scale(size, transform.lossyScale);
+                return new Bounds(transform.position, new Vector3(Math.Abs(w.x), Math.Abs(w.y), Math.Abs(w.z)));
             }
         }
     }

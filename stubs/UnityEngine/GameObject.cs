@@ -50,42 +50,33 @@ namespace UnityEngine
             return c;
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component c = Attach((Component)Activator.CreateInstance(type, true));
+            Component c = Attach((Component)Activator.CreateInstance(typeof(T), true));
             if (!Engine.building && activeInHierarchy)
                 Engine.Enable(c);
-            return c;
+            return (T)c;
         }
 
         public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
         public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
+        static void Collect(Transform t, Type type, List<Component> list)
         {
-            var list = new List<T>();
-            Collect(transform, typeof(T), includeInactive, list);
-            return list.ToArray();
-        }
-
-        static void Collect(Transform t, Type type, bool inactive, System.Collections.IList list)
-        {
-            if (!inactive && !t.gameObject.activeInHierarchy)
+            if (!t.gameObject.activeInHierarchy)
                 return;
             foreach (Component c in t.gameObject.components)
                 if (type.IsInstanceOfType(c))
                     list.Add(c);
             foreach (Transform child in t.children)
-                Collect(child, type, inactive, list);
+                Collect(child, type, list);
         }
 
         public Component GetComponentInChildren(Type type)
         {
             var list = new List<Component>();
-            Collect(transform, type, false, list);
+            Collect(transform, type, list);
             return list.FirstOrDefault();
         }
 

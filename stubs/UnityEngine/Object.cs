@@ -25,8 +25,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return Alive(o); }
 
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
         public static void Destroy(Object obj, float t = 0) { Engine.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 

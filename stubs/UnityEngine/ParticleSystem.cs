@@ -6,7 +6,6 @@ namespace UnityEngine
         float until;
 
         public void Play() { until = Time.time + 1; }
-        public void Stop() { until = 0; }
         public void Clear() { until = 0; }
         public bool IsAlive() { return Time.time < until; }
     }

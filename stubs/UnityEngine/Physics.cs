@@ -132,7 +132,7 @@ namespace UnityEngine
                 if (near <= far && (!hit || near < hitInfo.distance))
                 {
                     hit = true;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = c };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near };
                 }
             }
             return hit;

@@ -16,7 +16,5 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Collider collider { get; internal set; }
-        public Transform transform { get { return collider.transform; } }
     }
 }

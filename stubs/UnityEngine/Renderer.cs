@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
     }
 
     public class TrailRenderer : Renderer
@@ -16,7 +15,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
 
         public Material(string name) { this.name = name; }
     }

@@ -26,6 +26,5 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
         public TextAsset(byte[] bytes) { this.bytes = bytes; }
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
     }
 }
