@@ -77,7 +77,6 @@ public class ManagerVars : MonoBehaviour
 		vibrationEnabled = PlayerPrefs.GetInt("vibration", 1) == 1;
 		musicEnabled = PlayerPrefs.GetInt("music", 1) == 1;
 		soundEnabled = PlayerPrefs.GetInt("sound", 1) == 1;
-		killPub = PlayerPrefs.GetInt("killPub", 0) == 1;
 		merge(PlayerPrefs.GetString("progress", string.Empty));
 	}
 
@@ -225,12 +224,11 @@ public class ManagerVars : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called only when the billing answers the remove-ads purchase as paid.
+	/// Called only when the billing answers the remove-ads purchase as paid; no saved value lifts the ads.
 	/// </summary>
 	public void setKillPub()
 	{
 		killPub = true;
-		PlayerPrefs.SetInt("killPub", 1);
 	}
 
 	#endregion

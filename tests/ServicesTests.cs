@@ -33,18 +33,18 @@ public class ServicesTests
         Assert.Equal((1, 3, 40), (V.getMaxPack(), V.getMaxLevel(), V.getCoins()));
     }
 
-    const string Quest = "[{\"id\":\"q1\",\"name\":\"Smash\",\"state\":\"STATE_ACCEPTED\",\"endTimeStamp\":4102444800000,"
+    const string Quest = "[{\"id\":\"q1\",\"name\":\"Bricks\",\"state\":\"STATE_ACCEPTED\",\"endTimeStamp\":4102444800000,"
         + "\"currentMilestone\":{\"milestoneId\":\"m1\",\"eventId\":\"event_bricks\",\"state\":\"STATE_NOT_COMPLETED\",\"reward\":\"25\",\"targetProgress\":1}}]";
 
     [Fact]
     public void QuestLabelAndReward()
     {
         using var p = new Play(("quests.json", Quest));
-        Assert.Contains("[BtnQuest \"New quest available : / 'Smash'\"]", p.Line("panel PanelHome"));
+        Assert.Contains("[BtnQuest \"New quest available : / 'Bricks'\"]", p.Line("panel PanelHome"));
         p.Run("click BtnQuest");
-        Assert.Contains("[gpgs]   'Smash' STATE_ACCEPTED", p.Log);
+        Assert.Contains("[gpgs]   'Bricks' STATE_ACCEPTED", p.Log);
         p.Run("click BtnPlay", "click BtnChallenge", "tap", "wait 60");
-        Assert.Contains("[gpgs] quest 'Smash' completed", p.Log);
+        Assert.Contains("[gpgs] quest 'Bricks' completed", p.Log);
         Assert.Contains("[gpgs] quest q1 reward claimed", p.Log);
         Assert.Equal("coins: 25", p.Line("coins"));
         Assert.Contains("STATE_CLAIMED", File.ReadAllText(p.Data("quests.json")));
@@ -85,7 +85,7 @@ public class ServicesTests
     [Fact]
     public void MiniJsonRoundTripAndBillingAnswers()
     {
-        var table = new Hashtable { ["name"] = "Smash", ["level"] = 3.5, ["on"] = true, ["list"] = new ArrayList { 1.0, "a" } };
+        var table = new Hashtable { ["name"] = "Bricks", ["level"] = 3.5, ["on"] = true, ["list"] = new ArrayList { 1.0, "a" } };
         Hashtable back = table.toJson().hashtableFromJson();
         Assert.Equal(table.Count, back.Count);
         foreach (DictionaryEntry e in table)

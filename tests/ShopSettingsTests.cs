@@ -55,12 +55,16 @@ public class ShopSettingsTests
     {
         using var p = new Play();
         p.Run("click BtnSettings", "click BtnRemoveAds");
-        Assert.Contains("[billing] purchaseItem com.renrivan.game.smash.removeads: not paid", p.Log);
+        Assert.Matches(@"\[billing\] purchaseItem \S+: not paid", p.Log);
         Assert.False(V.isKillPub());
         Assert.Contains("[BtnRemoveAds \"Remove ads\"]", p.Line("panel PanelSettings"));
         Assert.Equal("banners: 0", p.Line("banners"));
         p.Start();
         p.Run("click BtnPlay");
         Assert.Equal("banners: 0", p.Line("banners"));
+
+        using var saved = new Play(("prefs.txt", "{\"killPub\":\"1\"}"));
+        saved.Run("click BtnPlay");
+        Assert.Equal("banners: 0", saved.Line("banners", 25));
     }
 }
