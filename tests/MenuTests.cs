@@ -1,6 +1,5 @@
 // The menu: home, mode, packs and levels, the loading screen, tips, about and the quit dialog.
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using static Play;
 
@@ -30,7 +29,7 @@ public class MenuTests
     public void ChallengeOnAFirstStartOpensLevelOne()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         Assert.Equal("panel Panel_Hud: \"Score\" \"0\" \"0\" \"1 - 1\" [BtnPause \"Pause\"]", p.Line("panel Panel_Hud"));
         Assert.Equal("ball: 0.0 -14.5 (screen x 360.0) on the paddle", p.Line("ball"));
     }
@@ -39,7 +38,7 @@ public class MenuTests
     public void ChallengeOpensAPackAndALevelAndRefusesLockedOnes()
     {
         using var p = new Play(Prefs(Progress(pack: 1, level: 2)));
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         Assert.Equal("panel PanelPacks: [BtnBack \"Back\"] [Pack 1 clear] [Pack 2 current] [Pack 3 locked]", p.Line("panel PanelPacks", 30));
         p.Run("click Pack 3");
         Assert.Equal("panel Popup: \"Pack locked\"", p.Line("panel Popup", 60));
@@ -47,7 +46,7 @@ public class MenuTests
         p.Run("wait 200", "click Pack 2", "wait 30", "click 04");
         Assert.Equal("panel Popup: \"Level locked\"", p.Line("panel Popup", 60));
         Assert.Contains("[02 clear] [03 current] [04 locked]", p.Line("panel PanelLevels"));
-        p.Run("click 03");
+        p.Run("click 03", "wait 30");
         Assert.Contains("\"2 - 3\"", p.Line("panel Panel_Hud"));
     }
 
@@ -55,16 +54,11 @@ public class MenuTests
     public void LoadingScreenShowsATipAndGoesOn()
     {
         using var p = new Play();
-        p.Run("click BtnPlay");
-        GameObject.Find("BtnArcade").SendMessage("OnClick");
-        Engine.Step();
-        Assert.Equal("SceneLoading", Application.loadedLevelName);
-        UILabel tip = GameObject.Find("LabelTip").GetComponent<UILabel>(), loading = GameObject.Find("LabelLoading").GetComponent<UILabel>();
-        Engine.Step();
-        Assert.Contains(tip.text, Enumerable.Range(0, 10).Select(i => TextManager.GetText("tip" + i)));
-        Assert.Equal("Loading...", loading.text);
-        p.Run("wait 1");
-        Assert.Equal("ScenePlay", Application.loadedLevelName);
+        string s = p.Run("click BtnPlay", "click BtnArcade", "show");
+        Assert.Contains("scene: SceneLoading", s);
+        Assert.Contains(Enumerable.Range(0, 10), i => s.Contains("panel PanelLoading: \"Loading...\" \"" + TextManager.GetText("tip" + i) + "\""));
+        Assert.Equal("scene: SceneLoading", p.Line("scene", 28));
+        Assert.Contains("\"Arcade\"", p.Line("panel Panel_Hud", 2));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ sealed class Play : IDisposable
             + string.Concat(new[] { "enlarge", "fire", "glue", "life", "multiball", "saver", "shoot" }.Select((k, i) => "\n" + k + "=" + shop[i])) + "\n";
 
     // From the home screen into a level of a pack (1-based), through the packs and levels screens.
-    public string OpenLevel(int pack, int level) => Run("click BtnPlay", "click BtnChallenge", "wait 30", "click Pack " + pack, "wait 30", "click " + level.ToString("00"), "show");
+    public string OpenLevel(int pack, int level) => Run("click BtnPlay", "click BtnChallenge", "wait 30", "click Pack " + pack, "wait 30", "click " + level.ToString("00"), "wait 30", "show");
 
     // Loses the ball: launches it, moves the paddle away, then waits for the panels to slide in.
     public void LoseBall()

@@ -11,7 +11,7 @@ public class PlayTests
     public void LevelIsWon()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         Assert.Equal(10, Bricks.Length);
         Assert.All(Bricks, b => Assert.Equal(15.8f - 2, b.transform.position.y, 3));
         p.Run("tap", "wait 5");
@@ -34,7 +34,7 @@ public class PlayTests
     public void LivesRunOutAndTheFailPanelShows()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         p.LoseBall();
         Assert.Equal("lives: 2", p.Line("lives"));
         Assert.Equal(2, ManagerUI.Instance.gridLife.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
@@ -55,7 +55,7 @@ public class PlayTests
     public void SecondChanceYesGoesOnWithOneLife()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         for (int i = 0; i < 3; i++)
             p.LoseBall();
         p.Run("click BtnAdsYes", "wait 30");
@@ -73,7 +73,7 @@ public class PlayTests
     public void ArcadeGameOverKeepsANewBestAndNotALowerScore()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnArcade");
+        p.Run("click BtnPlay", "click BtnArcade", "wait 30");
         Assert.Contains("\"Arcade\"", p.Line("panel Panel_Hud"));
         Func<bool> lineCameDown = () => Bricks.Any(b => b.transform.position.y < 12.5f);
         Assert.False(lineCameDown());
@@ -96,7 +96,7 @@ public class PlayTests
         Assert.True(G.var_score < score);
         Assert.Contains("\"" + G.var_score + "\" \"Best score : " + score + "\" [BtnShop \"Shop\"]", p.Line("panel PanelGameOver", 30));
         Assert.Equal(score, V.getBestScoreArcade());
-        p.Run("key escape");
+        p.Run("key escape", "wait 30");
         Assert.Equal("scene: SceneMenu", p.Line("scene"));
         p.Start();
         Assert.Contains("\"Best score : " + score + "\"", p.Run("click BtnPlay", "show"));
@@ -106,7 +106,7 @@ public class PlayTests
     public void BonusesAndMalusesActAndTheirIconsGoWhenTheyEnd()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         p.Drop(ManagerItems.types.BONUS_ENLARGE);
         p.Drop(ManagerItems.types.MALUS_INVERSE);
         Assert.Equal("bonus: blank_enlarge blank_inverse", p.Line("bonus"));
@@ -128,7 +128,7 @@ public class PlayTests
     public void CaughtCoinIsSaved()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         p.Drop(null);
         Assert.Equal("coins: 1", p.Line("coins"));
         Assert.Contains("\"+1\"", p.Line("panel Panel_Hud"));
@@ -140,7 +140,7 @@ public class PlayTests
     public void PauseAndResume()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge", "tap", "wait 10", "click BtnPause");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30", "tap", "wait 10", "click BtnPause");
         Assert.Equal("panel PanelPause: \"Pause\" [BtnResume \"Resume\"] [BtnResetChallenge \"Restart\"] [BtnMenu \"Menu\"]", p.Line("panel PanelPause", 25));
         Assert.Equal("music: MusicPause", p.Line("music"));
         Assert.Equal("banners: 1", p.Line("banners"));

@@ -29,7 +29,7 @@ public class RulesTests
         using var last = new Play(Prefs(Progress(pack: 2, level: 19)));
         last.OpenLevel(3, 20);
         last.BreakAll();
-        last.Run("click BtnNext");
+        last.Run("click BtnNext", "wait 30");
         Assert.Equal("scene: SceneMenu", last.Line("scene"));
         last.Run("click BtnPlay");
         Assert.Contains("[BtnChallenge \"Challenge\"] \"All levels cleared!\"", last.Line("panel PanelMode"));
@@ -39,7 +39,7 @@ public class RulesTests
     public void StarsAreKeptAtTheirBest()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         p.BreakAll();
         Assert.Equal(3, V.getStars(0, 0));
         p.Run("click BtnReset", "wait 30");
@@ -48,7 +48,7 @@ public class RulesTests
         p.BreakAll();
         Assert.Contains("\"Good job!\" * [BtnNext", p.Line("panel PanelGoodJob"));
         Assert.Equal(3, V.getStars(0, 0));
-        p.Run("click BtnMenuGoodJob", "click BtnPlay", "click BtnChallenge", "wait 30", "click Pack 1");
+        p.Run("click BtnMenuGoodJob", "wait 30", "click BtnPlay", "click BtnChallenge", "wait 30", "click Pack 1");
         Assert.Contains("[01 clear * * *] [02 current] [03 locked]", p.Line("panel PanelLevels", 30));
     }
 
@@ -80,7 +80,7 @@ public class RulesTests
         Assert.DoesNotContain("CartoucheLife/Button", shop);
         p.Run("click BtnBack");
         Assert.Contains("[BtnShop \"Shop\" \"4\"]", p.Line("panel PanelHome", 30));
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         Assert.Equal("lives: 6", p.Line("lives"));
     }
 
@@ -88,7 +88,7 @@ public class RulesTests
     public void ShopLevelsSetBonusesAndIconsGoInTheirOwnOrder()
     {
         using var p = new Play(Prefs(Progress(shop: "0021100")));
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         Assert.Equal("lives: 4", p.Line("lives"));
         p.Drop(ManagerItems.types.BONUS_GLUE);
         p.Drop(ManagerItems.types.BONUS_FIRE);
@@ -118,7 +118,7 @@ public class RulesTests
     public void ShootBulletsBreakBricks()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         p.Drop(ManagerItems.types.BONUS_SHOOT);
         p.Run("wait 90");
         Assert.Equal((20, 8), (G.var_score, Bricks.Length));
@@ -128,7 +128,7 @@ public class RulesTests
     public void ArcadeLinesComeDownWarnAndEndTheGameAtTheBottom()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnArcade");
+        p.Run("click BtnPlay", "click BtnArcade", "wait 30");
         float low = Bricks.Min(b => b.transform.position.y);
         G.addLine();
         Assert.Equal(low - 1, Bricks.Min(b => b.transform.position.y), 3);
@@ -149,10 +149,26 @@ public class RulesTests
     }
 
     [Fact]
+    public void BallSentFromThePaddleIntoAWallItOverlapsComesBackIntoTheField()
+    {
+        using var p = new Play();
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30", "drag 720", "tap", "wait 1");
+        GameObject ball = GameObject.FindGameObjectsWithTag("Ball").First(b => b.GetComponent<Ball>() != null);
+        ball.transform.position = new Vector3(12.7f, -12, -10);
+        ball.GetComponent<Rigidbody>().velocity = new Vector3(0, -20, 0);
+        for (int i = 0; i < 120; i++)
+        {
+            p.Run("wait 1");
+            Assert.InRange(ball.transform.position.x, -13, 13);
+        }
+        Assert.Equal(3, G.var_life);
+    }
+
+    [Fact]
     public void SpawnerHandsOutEachCopyOnceAndANewOneWhenEmpty()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         var pool = new Spawner { obj = G.coin, preloadNumber = 1 };
         pool.initialize();
         GameObject a = pool.dequeue(), b = pool.dequeue();
@@ -211,7 +227,7 @@ public class RulesTests
     public void PlayGamesLabelsInPlayFollowTheSignIn()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnArcade");
+        p.Run("click BtnPlay", "click BtnArcade", "wait 30");
         var ui = ManagerUI.Instance;
         Assert.Equal(("Disconnect", "Disconnect", "gpgs_on"), (ui.labelConnectGooglePlus.text, ui.labelConnectGooglePlusArcade.text, ui.gpgsButtonArcade.background.mainTexture.name));
         for (int i = 0; i < 3; i++)

@@ -43,7 +43,7 @@ public class ServicesTests
         Assert.Contains("[BtnQuest \"New quest available : / 'Bricks'\"]", p.Line("panel PanelHome"));
         p.Run("click BtnQuest");
         Assert.Contains("[gpgs]   'Bricks' STATE_ACCEPTED", p.Log);
-        p.Run("click BtnPlay", "click BtnChallenge", "tap", "wait 60");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30", "tap", "wait 60");
         Assert.Contains("[gpgs] quest 'Bricks' completed", p.Log);
         Assert.Contains("[gpgs] quest q1 reward claimed", p.Log);
         Assert.Equal("coins: 25", p.Line("coins"));

@@ -35,7 +35,7 @@ public class ShopSettingsTests
         Assert.Equal("music: none", p.Line("music"));
         p.Run("click BtnSettings");
         Assert.StartsWith("panel PanelSettings: [BtnVibration off \"Vibration\"] [BtnMusic off \"Music\"] [BtnSound off \"Sound\"]", p.Line("panel PanelSettings"));
-        p.Run("click BtnBack", "click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnBack", "click BtnPlay", "click BtnChallenge", "wait 30");
         p.LoseBall();
         Assert.Equal("lives: 2", p.Line("lives"));
         Assert.DoesNotContain("[vibrate]", p.Log);
@@ -45,7 +45,7 @@ public class ShopSettingsTests
         p.Run("click BtnSettings", "click BtnMusic", "click BtnVibration", "click BtnSound", "click BtnBack");
         Assert.Equal("music: MusicMenu", p.Line("music"));
         Assert.True(Effects);
-        p.Run("click BtnPlay", "click BtnChallenge");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         p.LoseBall();
         Assert.Contains("[vibrate]", p.Log);
     }

@@ -8,11 +8,17 @@ namespace UnityEngine
         public static string loadedLevelName { get { return Engine.levelName; } }
         public static string persistentDataPath { get { return Engine.DataPath; } }
 
-        public static void LoadLevel(string name) { Engine.pendingLevel = name; }
+        public static void LoadLevel(string name)
+        {
+            Engine.pendingLevel = name;
+            Engine.loadFrames = 0;
+        }
 
+        // Takes half a second of game time: the scene that asks for it stays on screen for 30 frames, this one included.
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             LoadLevel(levelName);
+            Engine.loadFrames = 30;
             return new AsyncOperation();
         }
 

@@ -23,6 +23,7 @@ namespace UnityEngine
         internal static string pendingLevel, levelName;
         static double fixedTime;
         static int frame;
+        internal static int loadFrames;
         static string dataPath = Path.Combine(AppContext.BaseDirectory, "data");
 
         public static event Action Resetting;
@@ -112,7 +113,7 @@ namespace UnityEngine
                 destroys.Remove(p);
                 DestroyNow(p.target);
             }
-            if (pendingLevel != null)
+            if (pendingLevel != null && --loadFrames <= 0)
             {
                 string name = pendingLevel;
                 pendingLevel = null;

@@ -1,4 +1,4 @@
-// Stand-in for the game engine's physics (UnityEngine): root bodies move by their velocity; boxes that start to overlap bounce and get contact messages.
+// Stand-in for the game engine's physics (UnityEngine): root bodies move by their velocity; boxes that start to overlap bounce and get contact messages, and a body that moves on into a solid box it overlaps is pushed out again.
 using System;
 using System.Collections.Generic;
 
@@ -52,13 +52,15 @@ namespace UnityEngine
                     if (ReferenceEquals(ra, rb) || !Live(cs[i]) || !Live(cs[j]) || !cs[i].bounds.Intersects(cs[j].bounds))
                         continue;
                     now.Add((cs[i], cs[j]));
-                    if (!touching.Contains((cs[i], cs[j])))
-                        Contact(cs[i], ra, cs[j], rb);
+                    bool first = !touching.Contains((cs[i], cs[j]));
+                    if (first || !(cs[i].isTrigger || cs[j].isTrigger))
+                        Contact(cs[i], ra, cs[j], rb, first);
                 }
             touching = now;
         }
 
-        static void Contact(Collider a, Rigidbody ra, Collider b, Rigidbody rb)
+        // The first touch bounces and sends the messages; a body that still overlaps a solid box is only pushed out again.
+        static void Contact(Collider a, Rigidbody ra, Collider b, Rigidbody rb, bool first)
         {
             if (a.isTrigger || b.isTrigger)
             {
@@ -72,9 +74,11 @@ namespace UnityEngine
             Vector3 l = ba.min, h = ba.max, m = bb.min, n = bb.max;
             Vector3 point = new Vector3(Math.Max(l.x, m.x) + Math.Min(h.x, n.x), Math.Max(l.y, m.y) + Math.Min(h.y, n.y), Math.Max(l.z, m.z) + Math.Min(h.z, n.z)) * 0.5f;
             if (Moves(ra))
-                Bounce(ra, ba, bb);
+                Bounce(ra, ba, bb, first);
             if (Moves(rb))
-                Bounce(rb, bb, ba);
+                Bounce(rb, bb, ba, first);
+            if (!first)
+                return;
             Tell(a, ra, "OnCollisionEnter", new Collision(b, rb, point));
             Tell(b, rb, "OnCollisionEnter", new Collision(a, ra, point));
         }
@@ -86,8 +90,9 @@ namespace UnityEngine
                 r.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
         }
 
-        // Reflects the body's velocity on the axis of least penetration and pushes it out along it.
-        static void Bounce(Rigidbody r, Bounds mine, Bounds other)
+        // Reflects the body's velocity on the axis of least penetration and pushes it out along it;
+        // after the first touch, only while the body moves into the other box.
+        static void Bounce(Rigidbody r, Bounds mine, Bounds other, bool first)
         {
             float[] v = A(r.velocity), p = { 0, 0, 0 }, myMin = A(mine.min), myMax = A(mine.max), oMin = A(other.min), oMax = A(other.max);
             int axis = 0;
@@ -102,6 +107,8 @@ namespace UnityEngine
                     dir = down < up ? -1 : 1;
                 }
             }
+            if (!first && v[axis] * dir >= 0)
+                return;
             v[axis] = dir * Math.Abs(v[axis]);
             p[axis] = dir * best;
             r.velocity = new Vector3(v[0], v[1], v[2]);
