@@ -234,11 +234,11 @@ public class RulesTests
             p.LoseBall();
         p.Run("click BtnAdsNo", "wait 30", "click GPGSButton", "wait 30");
         Assert.StartsWith("panel GPGSDialogArcade: [BtnConnect \"Disconnect\"]", p.Line("panel GPGSDialogArcade"));
-        p.Run("click BtnConnect");
-        Assert.Equal(("Connect", "Connect", "gpgs_off"), (ui.labelConnectGooglePlus.text, ui.labelConnectGooglePlusArcade.text, ui.gpgsButtonArcade.background.mainTexture.name));
-        Assert.Equal(Color.gray, ui.labelGiftArcade.color);
         p.Run("click BtnSendGift", "click BtnSendGift");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Log, "gift sent"));
         Assert.Equal("panel Popup: \"You can only send a gift once every hour !\"", p.Line("panel Popup", 60));
+        p.Run("click BtnConnect");
+        Assert.Equal(("Connect", "Connect", "gpgs_off"), (ui.labelConnectGooglePlus.text, ui.labelConnectGooglePlusArcade.text, ui.gpgsButtonArcade.background.mainTexture.name));
+        Assert.Equal(Color.gray, ui.labelGiftArcade.color);
     }
 }

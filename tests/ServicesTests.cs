@@ -31,6 +31,11 @@ public class ServicesTests
         Assert.DoesNotContain("GPGSDialog", p.Show(30));
         p.Start();
         Assert.Equal((1, 3, 40), (V.getMaxPack(), V.getMaxLevel(), V.getCoins()));
+        Assert.Contains("[gpgs] reconnected: signed in", p.Log);
+        Assert.Equal("gpgs_on", Texture("GPGSButton").name);
+        p.Run("click GPGSButton", "wait 30", "click BtnConnect");
+        p.Start();
+        Assert.Equal("gpgs_off", Texture("GPGSButton").name);
     }
 
     const string Quest = "[{\"id\":\"q1\",\"name\":\"Bricks\",\"state\":\"STATE_ACCEPTED\",\"endTimeStamp\":4102444800000,"

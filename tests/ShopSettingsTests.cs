@@ -1,5 +1,6 @@
 // The shop, the settings and the remove-ads purchase.
 using System.Linq;
+using System.Text.Json;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -9,7 +10,8 @@ public class ShopSettingsTests
     [Fact]
     public void ShopBuysAnUpgradeWithCoinsAndRefusesOneWhenShort()
     {
-        using var p = new Play(Prefs(Progress(coins: 25)));
+        // A later start, signed out of Play Games, whose cloud save holds the coins before the purchase.
+        using var p = new Play(("prefs.txt", JsonSerializer.Serialize(new { progress = Progress(coins: 25), gpgslogin = "1" })), ("snapshot-SNAPSHOT.bin", Progress(coins: 25)));
         p.Run("click BtnShop");
         Assert.StartsWith("panel PanelShop: \"25\" \"Enlarge\" \"5s\" \"6s\" [CartoucheEnlarge/Button \"10\"]", p.Line("panel PanelShop", 30));
         p.Run("click CartoucheEnlarge/Button");
@@ -17,6 +19,8 @@ public class ShopSettingsTests
         Assert.StartsWith("panel PanelShop: \"15\" \"Enlarge\" \"6s\" \"7s\" [CartoucheEnlarge/Button \"20\"]", bought);
         p.Run("click CartoucheEnlarge/Button");
         Assert.Equal(bought, p.Line("panel PanelShop"));
+        p.Run("click BtnBack", "click BtnPlay");
+        Assert.Equal(15, V.getCoins());
         p.Start();
         Assert.Equal((15, 1), (V.getCoins(), V.shop_enlarge));
     }

@@ -21,6 +21,7 @@ namespace AndroidPlugin
 		public static void Initialize(EventHandler handler)
 		{
 			Handler = handler;
+			GameServices.Reconnect();
 		}
 
 		public static bool IsAmazon() { return false; }

@@ -1,4 +1,4 @@
-// Stand-in for the studio Android plug-in's Play Games services: sign-in, achievements, leaderboards, snapshots, quests, events and gifts kept in the data folder.
+// Stand-in for the studio Android plug-in's Play Games services: sign-in, achievements, leaderboards, snapshots, quests, events and gifts kept in the data folder; while signed out they answer nothing and change nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,10 +21,31 @@ namespace AndroidPlugin
 
 		public static bool isSignedIn() { return signedIn; }
 
+		// The sign-in lasts across starts until sign-out, kept in gpgs-signedin.txt.
+		static string SignedInFile { get { return Core.FilePath("gpgs-signedin.txt"); } }
+
 		public static void signIn()
 		{
 			signedIn = true;
+			File.WriteAllText(SignedInFile, "");
 			Console.WriteLine("[gpgs] signIn: signed in");
+			SignedIn();
+		}
+
+		// A later start connects again by itself and is answered on the next frame.
+		internal static void Reconnect()
+		{
+			if (signedIn || !File.Exists(SignedInFile)) return;
+			signedIn = true;
+			Engine.nextFrame += () =>
+			{
+				Console.WriteLine("[gpgs] reconnected: signed in");
+				SignedIn();
+			};
+		}
+
+		static void SignedIn()
+		{
 			Core.Handler?.GameServices_onSignInSucceeded();
 			foreach (Requests.GameRequest r in Requests.Waiting())
 				Core.Handler?.GameServices_onRequestReceived(r);
@@ -33,7 +54,14 @@ namespace AndroidPlugin
 		public static void signOut()
 		{
 			signedIn = false;
+			File.Delete(SignedInFile);
 			Console.WriteLine("[gpgs] signOut");
+		}
+
+		static bool Connected(string call)
+		{
+			if (!signedIn) Console.WriteLine("[gpgs] " + call + ": not signed in");
+			return signedIn;
 		}
 
 		static readonly JsonSerializerOptions json = new JsonSerializerOptions
@@ -64,12 +92,14 @@ namespace AndroidPlugin
 
 			public static void unlock(string id)
 			{
+				if (!Connected("achievement " + id)) return;
 				unlocked.Add(id);
 				Console.WriteLine("[gpgs] achievement unlocked " + id);
 			}
 
 			public static void show()
 			{
+				if (!Connected("achievements")) return;
 				Console.WriteLine("[gpgs] achievements: " + string.Join(", ", unlocked));
 			}
 		}
@@ -85,17 +115,20 @@ namespace AndroidPlugin
 
 			public static void submitScore(string id, int score)
 			{
+				if (!Connected("submitScore " + id)) return;
 				if (!best.ContainsKey(id) || best[id] < score) best[id] = score;
 				Console.WriteLine("[gpgs] submitScore " + id + " " + score);
 			}
 
 			public static void show(string id)
 			{
+				if (!Connected("leaderboard " + id)) return;
 				Console.WriteLine("[gpgs] leaderboard " + id + ": " + (best.ContainsKey(id) ? best[id].ToString() : "no score"));
 			}
 
 			public static void showAll()
 			{
+				if (!Connected("leaderboards")) return;
 				Console.WriteLine("[gpgs] leaderboards: " + string.Join(", ", best.Select(b => b.Key + " " + b.Value)));
 			}
 		}
@@ -105,6 +138,7 @@ namespace AndroidPlugin
 		{
 			public static void open(string name)
 			{
+				if (!Connected("snapshot " + name)) return;
 				string path = Core.FilePath("snapshot-" + name + ".bin");
 				byte[] data = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
 				Console.WriteLine("[gpgs] snapshot " + name + " loaded (" + data.Length + " bytes)");
@@ -113,6 +147,7 @@ namespace AndroidPlugin
 
 			public static void save(string name, byte[] data)
 			{
+				if (!Connected("snapshot " + name)) return;
 				File.WriteAllBytes(Core.FilePath("snapshot-" + name + ".bin"), data);
 				Console.WriteLine("[gpgs] snapshot " + name + " saved (" + data.Length + " bytes)");
 			}
@@ -159,6 +194,7 @@ namespace AndroidPlugin
 
 			public static void load(Select select)
 			{
+				if (!Connected("quests")) return;
 				List<Quest> quests = Stored();
 				Console.WriteLine("[gpgs] quests loaded: " + quests.Count);
 				Core.Handler?.GameServices_onQuestsLoaded(0, quests);
@@ -168,6 +204,7 @@ namespace AndroidPlugin
 
 			public static void claim(string questId, string milestoneId)
 			{
+				if (!Connected("quest " + questId)) return;
 				List<Quest> quests = Stored();
 				foreach (Quest q in quests.Where(q => q.id == questId && q.currentMilestone.milestoneId == milestoneId))
 					q.currentMilestone.state = Milestone.State.STATE_CLAIMED;
@@ -177,6 +214,7 @@ namespace AndroidPlugin
 
 			public static void show(Select select)
 			{
+				if (!Connected("quests")) return;
 				List<Quest> quests = Stored();
 				Console.WriteLine("[gpgs] quests: " + quests.Count);
 				foreach (Quest q in quests)
@@ -193,6 +231,7 @@ namespace AndroidPlugin
 			// Counts towards the accepted quests whose milestone follows this event; completes them at the target.
 			public static void increment(string eventId, int steps)
 			{
+				if (!Connected("event " + eventId)) return;
 				Console.WriteLine("[gpgs] event " + eventId + " +" + steps);
 				List<Quests.Quest> quests = Quests.Stored();
 				List<Quests.Quest> done = new List<Quests.Quest>();
@@ -232,12 +271,14 @@ namespace AndroidPlugin
 
 			public static void showSend(Type type, byte[] data, int requestLifetimeDays, byte[] icon, string description)
 			{
+				if (!Connected("gift")) return;
 				Console.WriteLine("[gpgs] gift sent: " + description + " (" + Encoding.UTF8.GetString(data) + ", " + requestLifetimeDays + " days)");
 				Core.Handler?.GameServices_onRequestSent(0);
 			}
 
 			public static void showInbox()
 			{
+				if (!Connected("inbox")) return;
 				List<GameRequest> gifts = Waiting();
 				File.Delete(Core.FilePath("gifts.json"));
 				Console.WriteLine("[gpgs] inbox: " + gifts.Count + " gift(s) accepted");

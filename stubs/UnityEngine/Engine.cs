@@ -24,6 +24,7 @@ namespace UnityEngine
         static double fixedTime;
         static int frame;
         internal static int loadFrames;
+        internal static Action nextFrame; // a service's answers, delivered at the start of the next frame
         static string dataPath = Path.Combine(AppContext.BaseDirectory, "data");
 
         public static event Action Resetting;
@@ -80,6 +81,9 @@ namespace UnityEngine
             Time.unscaledDeltaTime = 1 / 60f;
             Time.deltaTime = Time.timeScale / 60f;
             Time.time += Time.deltaTime;
+            Action answers = nextFrame;
+            nextFrame = null;
+            answers?.Invoke();
             Component[] all = components.ToArray();
             foreach (Component c in all)
                 if (Ready(c) && !c.started)
@@ -133,6 +137,7 @@ namespace UnityEngine
             invokes.Clear();
             destroys.Clear();
             pendingLevel = levelName = null;
+            nextFrame = null;
             QuitRequested = false;
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0;
             Time.timeScale = 1;
