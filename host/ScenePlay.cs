@@ -68,6 +68,7 @@ static partial class Scenes
         c.orthographic = true;
         c.orthographicSize = 22;
         cam.AddComponent<ManagerCamera>();
+        cam.AddComponent<FPSDisplay>();
         Box("Background", null, 0, CAMERA_Y, 200, 200, null, false).transform.position = new Vector3(0, CAMERA_Y, 50);
 
         Transform r = Root(false);
@@ -166,11 +167,14 @@ static partial class Scenes
         }
         Box("WallTop", null, 0, 17.5f, 2 * WALL_X + 1, 1, "Wall");
 
+        // The paddle's own box is its base width (Player.recalculateWidth); the ball, items and coins meet the
+        // container's box, which Enlarge and Small scale, and the paddle's body hands their messages to Player.
         GameObject pl = Box("Player", null, 0, -15, 6, 1, "Player");
+        pl.GetComponent<BoxCollider>().enabled = false;
+        Body(pl, true);
         Transform pt = pl.transform;
         var player = pl.AddComponent<Player>();
-        player.container = Obj("Container", pt);
-        player.container.AddComponent<Renderer>();
+        player.container = Box("Container", pt, 0, 0, 6, 1, "Player");
         player.player_left = Obj("PlayerLeft", pt, 3);
         player.player_left.AddComponent<TrailRenderer>();
         player.player_right = Obj("PlayerRight", pt, -3);

@@ -114,6 +114,32 @@ public class RulesTests
         Assert.Equal(3, G.var_balls);
     }
 
+    // Sends the launched ball straight down at x from the paddle's centre; true when the paddle sends it back up.
+    static bool Catches(Play p, float x)
+    {
+        GameObject ball = GameObject.FindGameObjectsWithTag("Ball").First(b => b.GetComponent<Ball>() != null);
+        ball.transform.position = new Vector3(G.player.transform.position.x + x, -10, -10);
+        ball.GetComponent<Rigidbody>().velocity = new Vector3(0, -20, 0);
+        p.Run("wait 30");
+        return ball.transform.position.y > -14.5f;
+    }
+
+    [Fact]
+    public void EnlargedAndSmallPaddlesCatchWithinTheirDrawnWidth()
+    {
+        using var p = new Play();
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
+        foreach (var (bonus, inside, outside) in new[] { (ManagerItems.types.BONUS_ENLARGE, 4.2f, 5.2f), (ManagerItems.types.MALUS_SMALL, 1.8f, 3.3f) })
+        {
+            p.Drop(bonus);
+            p.Run("tap", "wait 1");
+            Assert.True(Catches(p, inside));
+            Assert.False(Catches(p, outside));
+            p.Run("wait 120");
+        }
+        Assert.Equal(1, G.var_life);
+    }
+
     [Fact]
     public void ShootBulletsBreakBricks()
     {
