@@ -29,9 +29,12 @@ public class ServicesTests
         Assert.Equal(Color.black, ManagerMenu.Instance.labelAchievements.color);
         p.Run("click BtnClose");
         Assert.DoesNotContain("GPGSDialog", p.Show(30));
+        File.WriteAllText(p.Data("gifts.json"), "[\"money\"]");
         p.Start();
         Assert.Equal((1, 3, 40), (V.getMaxPack(), V.getMaxLevel(), V.getCoins()));
         Assert.Contains("[gpgs] reconnected: signed in", p.Log);
+        Assert.Equal("panel Popup: \"You received a gift from a friend !\"", p.Line("panel Popup", 30));
+        Assert.Contains("[BtnGift", p.Line("panel PanelHome"));
         Assert.Equal("gpgs_on", Texture("GPGSButton").name);
         p.Run("click GPGSButton", "wait 30", "click BtnConnect");
         p.Start();

@@ -24,7 +24,7 @@ namespace UnityEngine
         static double fixedTime;
         static int frame;
         internal static int loadFrames;
-        internal static Action nextFrame; // a service's answers, delivered at the start of the next frame
+        internal static Action nextFrame; // a service's answers, delivered in the next frame after its Start calls
         static string dataPath = Path.Combine(AppContext.BaseDirectory, "data");
 
         public static event Action Resetting;
@@ -81,9 +81,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = 1 / 60f;
             Time.deltaTime = Time.timeScale / 60f;
             Time.time += Time.deltaTime;
-            Action answers = nextFrame;
-            nextFrame = null;
-            answers?.Invoke();
             Component[] all = components.ToArray();
             foreach (Component c in all)
                 if (Ready(c) && !c.started)
@@ -91,6 +88,9 @@ namespace UnityEngine
                     c.started = true;
                     Call(c, "Start", false, null);
                 }
+            Action answers = nextFrame;
+            nextFrame = null;
+            answers?.Invoke();
             foreach (Component c in all)
                 if (Ready(c) && c.started)
                     Call(c, "Update", false, null);
