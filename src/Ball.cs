@@ -39,7 +39,6 @@ public class Ball : MonoBehaviour
         boinging = false;
         factor = 0f;
         stick = true;
-        arriving = false;
     }
 
     private void OnDestroy()
@@ -102,7 +101,7 @@ public class Ball : MonoBehaviour
         } else if (this.disappearing) {
             if ((double) this.factor < 1.0) {
                 this.factor += 0.1f;
-                this._renderer.transform.localScale = new Vector3(Mathf.Lerp(0.0f, 1f, this.factor - 1f), Mathf.Lerp(0.0f, 1f, this.factor - 1f), 1f);
+                this._renderer.transform.localScale = new Vector3(Mathf.Lerp(0.0f, 1f, 1f - this.factor), Mathf.Lerp(0.0f, 1f, 1f - this.factor), 1f);
             } else {
                 this.gameObject.SetActiveRecursively(false);
             }

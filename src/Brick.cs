@@ -95,8 +95,10 @@ public class Brick : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 			if(other.gameObject.tag == "Ball"){
 				playSound();
+				ManagerGame.Instance.tryBonus(new Vector2(transform.position.x,transform.position.y));
 				disappear();
 				ManagerGame.Instance.addScore(10);
+				ManagerGame.Instance.var_bricks_destroyed ++;
 			
 				ManagerVars.Instance.gpgs_incrementBricksDestroyed();
 				ManagerVars.Instance.gpgs_incrementScore();
@@ -109,7 +111,6 @@ public class Brick : MonoBehaviour {
 				ManagerGame.Instance.tryBonus(new Vector2(transform.position.x,transform.position.y));
 					disappear();
 				
-					ManagerGame.Instance.spawnerBricks.enqueue(gameObject);
 					ManagerGame.Instance.addScore(10);
 				ManagerGame.Instance.var_bricks_destroyed ++;
 				

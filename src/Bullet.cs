@@ -8,7 +8,7 @@ public class Bullet : MonoBehaviour {
 	
 	void Update () {
 		
-		transform.Translate(new Vector2(0,-0.4f));
+		transform.Translate(new Vector2(0,-0.4f*Time.deltaTime*50));
 		if(transform.position.y>17){
 			ManagerGame.Instance.spawnerBullets.enqueue(gameObject);
 			gameObject.SetActiveRecursively(false);

@@ -116,9 +116,9 @@ public class ManagerGame : MonoBehaviour
 
 
 
-    void OnApplicationPause()
+    void OnApplicationPause(bool pauseStatus)
     {
-        if (isPlaying)
+        if (pauseStatus && isPlaying)
         {
             ManagerUI.Instance.togglePause();
 
@@ -142,7 +142,7 @@ public class ManagerGame : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (ManagerUI.Instance.pauseLoaded && isPlaying)
             {
@@ -206,7 +206,7 @@ public class ManagerGame : MonoBehaviour
             coin.transform.position = position;
 
             Quaternion rotation = Quaternion.identity;
-            this.coin.transform.rotation = rotation;
+            coin.transform.rotation = rotation;
 
         }
 
@@ -369,6 +369,7 @@ public class ManagerGame : MonoBehaviour
         if (isFire)
         {
             ManagerSkybox.Instance.stopfire();
+            isFire = false;
         }
 
 
@@ -716,6 +717,8 @@ public class ManagerGame : MonoBehaviour
     public void startShoot()
     {
         ((GameObject)player.gameObject).GetComponent<Player>().startShoot();
+        CancelInvoke("blinkShoot");
+        CancelInvoke("stopShoot");
         Invoke("blinkShoot", DURATION_BONUS_SHOOT - ManagerUI.Instance.VAR_BLINK_TIME);
         Invoke("stopShoot", DURATION_BONUS_SHOOT);
     }
@@ -758,6 +761,8 @@ public class ManagerGame : MonoBehaviour
     public void enlargePlayer()
     {
         player.enlarge();
+        CancelInvoke("blinkEnlarge");
+        CancelInvoke("resizePlayerFromBig");
         Invoke("blinkEnlarge", DURATION_BONUS_ENLARGE - ManagerUI.Instance.VAR_BLINK_TIME);
         Invoke("resizePlayerFromBig", DURATION_BONUS_ENLARGE);
     }
@@ -784,6 +789,8 @@ public class ManagerGame : MonoBehaviour
     }
     public void smallPlayer()
     {
+        CancelInvoke("blinkSmall");
+        CancelInvoke("resizePlayerFromSmall");
         Invoke("blinkSmall", DURATION_MALUS_SMALL - ManagerUI.Instance.VAR_BLINK_TIME);
         Invoke("resizePlayerFromSmall", DURATION_MALUS_SMALL);
         player.small();
@@ -810,6 +817,8 @@ public class ManagerGame : MonoBehaviour
             }
         }
 
+        CancelInvoke("blinkFire");
+        CancelInvoke("stopFire");
         Invoke("blinkFire", DURATION_BONUS_FIRE - ManagerUI.Instance.VAR_BLINK_TIME);
         Invoke("stopFire", DURATION_BONUS_FIRE);
     }
@@ -854,6 +863,8 @@ public class ManagerGame : MonoBehaviour
         }
 
         isGlue = true;
+        CancelInvoke("blinkStick");
+        CancelInvoke("stopStick");
         Invoke("blinkStick", DURATION_BONUS_GLUE - ManagerUI.Instance.VAR_BLINK_TIME);
         Invoke("stopStick", DURATION_BONUS_GLUE);
     }
@@ -861,6 +872,8 @@ public class ManagerGame : MonoBehaviour
 
     public void startInverse()
     {
+        CancelInvoke("blinkInverse");
+        CancelInvoke("stopInverse");
         Invoke("blinkInverse", DURATION_MALUS_INVERSE - ManagerUI.Instance.VAR_BLINK_TIME);
         Invoke("stopInverse", DURATION_MALUS_INVERSE);
         player.inverse();

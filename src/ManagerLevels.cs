@@ -110,6 +110,7 @@ public class ManagerLevels : MonoBehaviour
             {
                 brickScript.life = -1;
                 brickScript.immortal = false;
+                ManagerGame.Instance.spawnerBricks.enqueue(brick);
             }
         }
         

@@ -70,7 +70,6 @@ public class ManagerSkybox : MonoBehaviour {
 			}
 			else
 			{
-				factor += .03f;
 				if ( factor <= 1 )
 				{	
 					factor += .03f;

@@ -90,7 +90,7 @@ public class ManagerSounds : MonoBehaviour {
 		}
 		
 		timeCur = 0;
-		timeFade = 1.5f;
+		timeFade = fade;
 		fade2Music = true;
 		listAudio[1].volume = 0;
 		listAudio[1].clip = listSound[(int)clip];

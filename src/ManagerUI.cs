@@ -140,15 +140,16 @@ public class ManagerUI : MonoBehaviour {
             {
                 isPaused = false;
                 // pauseLoaded starts true in Awake, so this music swap only runs after a pause was
-                // fully shown. Time.timeScale goes back to 1 only here, after the slide-out ends.
+                // fully shown. Time.timeScale goes back to 1 only here, after the slide-out ends,
+                // even when the pause was left before its panel had slid in.
                 // Resuming from togglePause keeps the game frozen until then.
                 if( !pauseLoaded)
                 {
                     ManagerSounds.Instance.stopMusic( 0f);
                     ManagerSounds.Instance.playFade2Music( SoundType.MusicIngame, 1f);
                     pauseLoaded = true;
-                    Time.timeScale = 1;
                 }          
+                Time.timeScale = 1;
             }
         }
     }
@@ -252,6 +253,7 @@ public class ManagerUI : MonoBehaviour {
                     sprites[j-1] = sprites[j];
                 }
                 var_nb_bonus -= 1;
+                i--;
             }
         } 
         gridItems.Reposition();

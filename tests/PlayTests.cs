@@ -1,6 +1,7 @@
 // Playing: a won level, lost lives, the second chance, arcade, bonuses, coins and pause.
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -140,7 +141,9 @@ public class PlayTests
     public void PauseAndResume()
     {
         using var p = new Play();
-        p.Run("click BtnPlay", "click BtnChallenge", "wait 30", "tap", "wait 10", "click BtnPause");
+        p.Run("click BtnPlay", "click BtnChallenge", "wait 30", "tap", "wait 10", "click BtnPause", "wait 5", "click BtnPause", "wait 25");
+        Assert.NotEqual(p.Line("ball"), p.Line("ball", 5));
+        p.Run("click BtnPause");
         Assert.Equal("panel PanelPause: \"Pause\" [BtnResume \"Resume\"] [BtnResetChallenge \"Restart\"] [BtnMenu \"Menu\"]", p.Line("panel PanelPause", 25));
         Assert.Equal("music: MusicPause", p.Line("music"));
         Assert.Equal("banners: 1", p.Line("banners"));
@@ -152,14 +155,20 @@ public class PlayTests
         Assert.Equal("banners: none", p.Line("banners"));
         Assert.NotEqual(ball, p.Line("ball", 5));
         p.Run("pause");
-        Assert.Contains("[gpgs] snapshot SNAPSHOT saved", p.Log);
+        int saves = Regex.Matches(p.Log, "snapshot SNAPSHOT saved").Count;
+        Assert.True(saves > 0);
         p.Run("resume");
         Assert.Contains("PanelPause", p.Show(25));
+        Assert.Equal(saves, Regex.Matches(p.Log, "snapshot SNAPSHOT saved").Count);
         ball = p.Line("ball");
         p.Run("key escape");
         Assert.DoesNotContain("PanelPause", p.Show(25));
         Assert.NotEqual(ball, p.Line("ball", 5));
-        p.Run("click BtnPause", "wait 25", "click BtnResetChallenge", "wait 30");
+        Input.FeedKeyDown(KeyCode.Escape);
+        for (int i = 0; i < 30; i++, Input.FeedKeyHeld(KeyCode.Escape))
+            p.Run("wait 1");
+        Assert.True(G.pause);
+        p.Run("click BtnResetChallenge", "wait 30");
         Assert.True(G.isPlaying && !G.pause && G.var_score == 0);
         Assert.Equal("bricks: 10", p.Line("bricks"));
         Assert.EndsWith("on the paddle", p.Line("ball"));

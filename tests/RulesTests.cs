@@ -66,6 +66,8 @@ public class RulesTests
         Assert.All(grey, b => Assert.Equal("brick_grey", b.GetComponent<Renderer>().material.name));
         p.BreakAll();
         Assert.Contains("panel PanelGoodJob", p.Show());
+        p.Run("click BtnReset", "wait 30");
+        Assert.Equal(50, G.spawnerBricks.objects.Count + Bricks.Length);
     }
 
     [Fact]
@@ -146,6 +148,15 @@ public class RulesTests
         using var p = new Play();
         p.Run("click BtnPlay", "click BtnChallenge", "wait 30");
         p.Drop(ManagerItems.types.BONUS_SHOOT);
+        p.Run("wait 10", "key escape");
+        string bullets = string.Join(" ", GameObject.FindGameObjectsWithTag("Bullet").Select(b => b.transform.position.y));
+        p.Run("wait 30");
+        Assert.Equal(bullets, string.Join(" ", GameObject.FindGameObjectsWithTag("Bullet").Select(b => b.transform.position.y)));
+        p.Run("key escape", "wait 20");
+        GameObject hit = null;
+        for (int i = 0; i < 120 && hit == null; i++, p.Run("wait 1"))
+            hit = Bricks.FirstOrDefault(b => b.GetComponent<Brick>().disappearing);
+        Assert.DoesNotContain(hit, G.spawnerBricks.objects);
         p.Run("wait 90");
         Assert.Equal((20, 8), (G.var_score, Bricks.Length));
     }

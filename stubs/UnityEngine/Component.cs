@@ -48,6 +48,8 @@ namespace UnityEngine
         }
 
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending(this, methodName, Time.time + time)); }
+
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.target == this && p.method == methodName); }
     }
 
     public sealed class WaitForSeconds
