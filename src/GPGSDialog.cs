@@ -62,6 +62,7 @@ public class GPGSDialog : MonoBehaviour
 	
 	private void authenticationFailedEvent(string param)
 	{
+		visible = false;
 		gameObject.SetActiveRecursively(false);
 	}
 }

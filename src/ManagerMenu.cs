@@ -87,8 +87,7 @@ public class ManagerMenu : MonoBehaviour {
             GameObject.Find("BtnMoreGamesQuit").gameObject.SetActive(false);
             GameObject.Find("BtnMoreGames").gameObject.SetActive(false);
         }
-
-        if (AndroidPlugin.Core.IsAmazon())
+        else if (AndroidPlugin.Core.IsAmazon())
             GameObject.Find("GPGSButton").gameObject.SetActive(false);
 
         if (AndroidPlugin.GameServices.isSignedIn())

@@ -84,7 +84,7 @@ public class MenuHome : MonoBehaviour {
 			return;
 		}
 
-		if (currentQuest.state == Quest.State.STATE_ACCEPTED)
+		if (currentQuest.state == Quest.State.STATE_OPEN)
 		{
 			questLabel.text = "New quest available :\n'"+currentQuest.name + "'";
 			questLabel.gameObject.SetActiveRecursively(true);

@@ -87,6 +87,15 @@ public class MenuTests
     }
 
     [Fact]
+    public void StoreBuildOnAnAmazonDeviceGoesBackToTheMenu()
+    {
+        using var p = new Play();
+        (V.isOBRETIX, AndroidPlugin.Core.Amazon) = (true, true);
+        p.Run("click BtnPlay", "click BtnArcade", "wait 30", "click BtnPause", "wait 25", "click BtnMenu", "wait 30", "click BtnPlay", "key escape");
+        Assert.Equal("panel PanelHome: [Logo \"Breakout\"] [BtnPlay \"Play\"] [BtnShop \"Shop\"] [BtnSettings \"Settings\"]", p.Line("panel PanelHome"));
+    }
+
+    [Fact]
     public void MistypedCommandsAreAnsweredAndTheGameGoesOn()
     {
         using var p = new Play();

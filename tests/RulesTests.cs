@@ -252,10 +252,10 @@ public class RulesTests
         Assert.Equal("panel Popup: \"New quests available\"", p.Line("panel Popup", 30));
         foreach (var (left, label) in new[] { (36.0 * 3600, "1 day"), (3 * 3600 + 60, "3 hours"), (90, "1 minute"), (30.5, "30 seconds") })
         {
-            MenuHome.CurrentQuest = new Quest { name = "Q", state = Quest.State.STATE_OPEN, endTimeStamp = MenuHome.DateTimeToUnixTimestamp(DateTime.UtcNow.AddSeconds(left)) };
+            MenuHome.CurrentQuest = new Quest { name = "Q", state = Quest.State.STATE_ACCEPTED, endTimeStamp = MenuHome.DateTimeToUnixTimestamp(DateTime.UtcNow.AddSeconds(left)) };
             Assert.Contains("[BtnQuest \"" + label + " before end of quest / 'Q'\"]", p.Line("panel PanelHome", 1));
         }
-        MenuHome.CurrentQuest = new Quest { name = "Q", state = Quest.State.STATE_OPEN, endTimeStamp = MenuHome.DateTimeToUnixTimestamp(DateTime.UtcNow.AddSeconds(-1)) };
+        MenuHome.CurrentQuest = new Quest { name = "Q", state = Quest.State.STATE_ACCEPTED, endTimeStamp = MenuHome.DateTimeToUnixTimestamp(DateTime.UtcNow.AddSeconds(-1)) };
         Assert.DoesNotContain("BtnQuest", p.Show(1));
         Assert.Null(MenuHome.CurrentQuest);
     }

@@ -27,6 +27,10 @@ public class ServicesTests
         p.Run("click BtnConnect");
         Assert.StartsWith("panel GPGSDialog: [BtnConnect \"Disconnect\"]", p.Line("panel GPGSDialog"));
         Assert.Equal(Color.black, ManagerMenu.Instance.labelAchievements.color);
+        GameObject.Find("GPGSDialog").SendMessage("authenticationFailedEvent", "");
+        Assert.DoesNotContain("GPGSDialog", p.Show());
+        p.Run("click GPGSButton");
+        Assert.Contains("panel GPGSDialog", p.Show(30));
         p.Run("click BtnClose");
         Assert.DoesNotContain("GPGSDialog", p.Show(30));
         File.WriteAllText(p.Data("gifts.json"), "[\"money\"]");
@@ -48,7 +52,7 @@ public class ServicesTests
     public void QuestLabelAndReward()
     {
         using var p = new Play(("quests.json", Quest));
-        Assert.Contains("[BtnQuest \"New quest available : / 'Bricks'\"]", p.Line("panel PanelHome"));
+        Assert.Matches("\\[BtnQuest \"\\d+ days before end of quest / 'Bricks'\"\\]", p.Line("panel PanelHome"));
         p.Run("click BtnQuest");
         Assert.Contains("[gpgs]   'Bricks' STATE_ACCEPTED", p.Log);
         p.Run("click BtnPlay", "click BtnChallenge", "wait 30", "tap", "wait 60");

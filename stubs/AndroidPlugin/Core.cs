@@ -11,11 +11,13 @@ namespace AndroidPlugin
 	public static class Core
 	{
 		public static bool DEBUG;
+		// An Amazon device when set (by a test); a start clears it.
+		public static bool Amazon;
 		internal static EventHandler Handler;
 
 		static Core()
 		{
-			Engine.Resetting += () => Handler = null;
+			Engine.Resetting += () => { Handler = null; Amazon = false; };
 		}
 
 		public static void Initialize(EventHandler handler)
@@ -24,7 +26,7 @@ namespace AndroidPlugin
 			GameServices.Reconnect();
 		}
 
-		public static bool IsAmazon() { return false; }
+		public static bool IsAmazon() { return Amazon; }
 
 		public static bool HasFacebookApp() { return false; }
 
