@@ -52,9 +52,8 @@ public class AppOfTheDay : MonoBehaviour {
 		}
 
 
-		Debug.Log ("Load Icon URL : " + url);
-
 		url = arrParams [1];
+		Debug.Log ("Load Icon URL : " + url);
 		idAppOfDay = arrParams [2];
 		url2click = arrParams [3];
 		

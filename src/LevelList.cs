@@ -24,7 +24,7 @@ public class LevelList : MonoBehaviour {
 			if(ManagerVars.Instance.getMaxPack() > ManagerVars.Instance.getCurrentPack() || i<ManagerVars.Instance.getMaxLevel()){
 				newBtn.GetComponentInChildren<UISlicedSprite>().spriteName = "level_clear";
 				
-				int stars = ManagerVars.Instance.getStars(0,i);
+				int stars = ManagerVars.Instance.getStars(ManagerVars.Instance.getCurrentPack(),i);
 				if(stars >= 3){
 					((UISprite)newBtn.transform.FindChild("Star3").GetComponent<UISprite>()).enabled = true;
 				}

@@ -20,11 +20,10 @@ public class Loading : MonoBehaviour {
 		timer = 0;
 		
 		int id = Random.Range(0,tipsIds.Length);
-		labelTip.text =  TextManager.GetText(tipsIds[id]);
-		
 		if(id==9 && ManagerVars.Instance.isArcade){
 			id = 8;
 		}
+		labelTip.text =  TextManager.GetText(tipsIds[id]);
 		
 		switch(id){
 			case 2:spriteTips.spriteName = "blank_enlarge";break;

@@ -150,7 +150,7 @@ public class PluginScript : MonoBehaviour
 	#region Debug
 	public void setDebug(bool value)
 	{
-		AndroidPlugin.Core.DEBUG = true;
+		AndroidPlugin.Core.DEBUG = value;
 	}
 	#endregion
 	
@@ -307,7 +307,7 @@ public class PluginScript : MonoBehaviour
 	
 	public void showLeaderboards()
 	{
-		if (listLeaderboards.Count <= 1)
+		if (listLeaderboards.Count == 1)
 			AndroidPlugin.GameServices.Leaderboards.show(listLeaderboards[0].idAndroid);
 		else
 			AndroidPlugin.GameServices.Leaderboards.showAll();
