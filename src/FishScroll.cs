@@ -14,7 +14,7 @@ public class FishScroll : MonoBehaviour {
 	
 	private static float deltaTime;
 	
-	private static Stack queue;
+	private static Queue queue;
 	
 	private static int lastScene;
 	
@@ -36,7 +36,7 @@ public class FishScroll : MonoBehaviour {
 
 	public void Start () {
 		
-		queue = new Stack();
+		queue = new Queue();
 		
 		deltaTime = Time.deltaTime;
 		
@@ -82,7 +82,7 @@ public class FishScroll : MonoBehaviour {
 				return;
 			}
 		}
-		queue.Push(new Message(message, sound, icon));
+		queue.Enqueue(new Message(message, sound, icon));
 	}
 	
 	public void Update () {
@@ -93,7 +93,7 @@ public class FishScroll : MonoBehaviour {
 		switch(mode) {
 		case MODE_HIDDEN:
 			if(queue.Count > 0) {
-				Message msg = (Message) queue.Pop();
+				Message msg = (Message) queue.Dequeue();
 				icon.SetActive(msg.icon);
 				ManagerSounds.Instance.playSound(msg.sound);
 				mode = MODE_POPIN;

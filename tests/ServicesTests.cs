@@ -76,7 +76,7 @@ public class ServicesTests
         Assert.False(File.Exists(p.Data("gifts.json")));
         p.Run("click GPGSButton", "wait 30", "click BtnSendGift", "click BtnSendGift");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.Log, "gift sent: Hey ! Here are 10 coins for you, enjoy ! \\(money"));
-        Assert.Equal("panel Popup: \"You can only send a gift once every hour !\"", p.Line("panel Popup", 240));
+        Assert.Equal("panel Popup: \"You can only send a gift once every hour !\"", p.Line("panel Popup", 330));
     }
 
     [Fact]
