@@ -50,65 +50,65 @@ public class Ball : MonoBehaviour
         if(Input.GetMouseButtonUp(0) && !ManagerGame.Instance.pause && GetComponent<Rigidbody>().velocity == Vector3.zero && ManagerGame.Instance.isPlaying && ManagerGame.Instance.player.transform.Equals(transform.parent))
         {
 		        if (!ManagerGame.Instance.isGlue) {
-                    float num1 = this._collider.GetComponent<Collider>().transform.position.x - this._player.transform.position.x;
-                    float num2 = num1 / this._player.GetComponent<Collider>().transform.localScale.x;
+                    float offset = _collider.GetComponent<Collider>().transform.position.x - _player.transform.position.x;
+                    float ratio = offset / _player.GetComponent<Collider>().transform.localScale.x;
             		GetComponent<Rigidbody>().velocity = Vector3.zero;
-                    float num3 = (float) (this.MAXFORCE / 2) * num2;
-                    GetComponent<Rigidbody>().AddRelativeForce(-Vector3.left * num3);
-                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (float) (this.MAXFORCE - Mathf.Abs(num3)));
-                    this.stick = false;
-                    transform.parent = (Transform) null;
+                    float sideForce = MAXFORCE / 2 * ratio;
+                    GetComponent<Rigidbody>().AddRelativeForce(-Vector3.left * sideForce);
+                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (MAXFORCE - Mathf.Abs(sideForce)));
+                    stick = false;
+                    transform.parent = null;
              		if(!ManagerGame.Instance.player.flameOn){
                         ManagerGame.Instance.player.startFlames();
 		            }
                 } else {
                     GetComponent<Rigidbody>().velocity = Vector3.zero;
-                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (float) this.MAXFORCE);
-                    transform.parent = (Transform) null;
+                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * MAXFORCE);
+                    transform.parent = null;
             		if(!ManagerGame.Instance.player.flameOn){
                         ManagerGame.Instance.player.startFlames();
 		            }
         	}
         }
-        if (this.arriving) {
-            if ((double) this.factor < 1.0) {
-                this.factor += 0.05f;
-            } else if ((double) this.factor < 2.0) {
-                this.factor += 0.1f;
-        		this._renderer.transform.localScale = new Vector3(Mathf.Lerp(0.0f, 1f, this.factor - 1f), Mathf.Lerp(0.0f, 1f, this.factor - 1f), 1f);
-            } else if ((double) this.factor >= 2.0) {
-                TrailRenderer componentInChildren = this.GetComponentInChildren<TrailRenderer>();
-                if (componentInChildren != null) {
-                    componentInChildren.time = 0.1f;
-                    componentInChildren.endWidth = 0.0f;
-                    componentInChildren.enabled = true;
+        if (arriving) {
+            if (factor < 1.0) {
+                factor += 0.05f;
+            } else if (factor < 2.0) {
+                factor += 0.1f;
+        		_renderer.transform.localScale = new Vector3(Mathf.Lerp(0.0f, 1f, factor - 1f), Mathf.Lerp(0.0f, 1f, factor - 1f), 1f);
+            } else if (factor >= 2.0) {
+                TrailRenderer trail = GetComponentInChildren<TrailRenderer>();
+                if (trail != null) {
+                    trail.time = 0.1f;
+                    trail.endWidth = 0.0f;
+                    trail.enabled = true;
                 }
-                this.arriving = false;
+                arriving = false;
             }
-        } else if (this.stick) {
-            this.factor += 0.1f;
-            float num = Mathf.Sin(this.factor) * 0.1f;
-            this._renderer.transform.localPosition = new Vector3(0.0f, 0.0f + num, 10f);
-        } else if (this.boinging) {
-            this.factor += 0.25f;
-            float num = Mathf.Sin(this.factor) * 0.5f;
-            this._renderer.transform.localScale = Vector3.one + Vector3.one * num;
-            if ((double) this.factor > 3.14) {
-                this.factor = 0.0f;
-                this.boinging = false;
-                this._renderer.transform.localScale = Vector3.one;
+        } else if (stick) {
+            factor += 0.1f;
+            float val = Mathf.Sin(factor) * 0.1f;
+            _renderer.transform.localPosition = new Vector3(0.0f, 0.0f + val, 10f);
+        } else if (boinging) {
+            factor += 0.25f;
+            float val = Mathf.Sin(factor) * 0.5f;
+            _renderer.transform.localScale = Vector3.one + Vector3.one * val;
+            if (factor > 3.14) {
+                factor = 0.0f;
+                boinging = false;
+                _renderer.transform.localScale = Vector3.one;
             }
-        } else if (this.disappearing) {
-            if ((double) this.factor < 1.0) {
-                this.factor += 0.1f;
-                this._renderer.transform.localScale = new Vector3(Mathf.Lerp(0.0f, 1f, 1f - this.factor), Mathf.Lerp(0.0f, 1f, 1f - this.factor), 1f);
+        } else if (disappearing) {
+            if (factor < 1.0) {
+                factor += 0.1f;
+                _renderer.transform.localScale = new Vector3(Mathf.Lerp(0.0f, 1f, 1f - factor), Mathf.Lerp(0.0f, 1f, 1f - factor), 1f);
             } else {
-                this.gameObject.SetActiveRecursively(false);
+                gameObject.SetActiveRecursively(false);
             }
         }
         if ((GetComponent<Rigidbody>().velocity != Vector3.zero) && transform.parent != null)
             GetComponent<Rigidbody>().velocity = Vector3.zero;
-        if ((double)transform.position.y < -21.0) {
+        if (transform.position.y < -21.0) {
             ManagerGame.Instance.var_balls--;
             if(ManagerGame.Instance.var_balls == 0)
             {
@@ -123,18 +123,16 @@ public class Ball : MonoBehaviour
         if ((other.gameObject.tag == "Cube") ) {
             if (GetComponent<Rigidbody>().velocity.magnitude < 10) {
                 if (transform.position.y > -12) {
-                        int num1 = 2000;
-                        int num2 = 1000;
-                    GetComponent<Rigidbody>().AddRelativeForce( -Vector3.left * (float) num1);
-                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (float) num2);
+                    GetComponent<Rigidbody>().AddRelativeForce( -Vector3.left * 2000);
+                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * 1000);
                     bounce = 0;
                 }
             }
-            Brick component = other.gameObject.GetComponent<Brick>();
-            if (!component.disappearing && component.life <= 0) {
-                component.playSound();
+            Brick brick = other.gameObject.GetComponent<Brick>();
+            if (!brick.disappearing && brick.life <= 0) {
+                brick.playSound();
                 ManagerGame.Instance.tryBonus(new Vector2(other.transform.position.x, other.transform.position.y));
-                component.disappear();
+                brick.disappear();
                 ManagerGame.Instance.var_bricks_destroyed++;
 
                 ManagerGame.Instance.addScore(10);
@@ -146,10 +144,10 @@ public class Ball : MonoBehaviour
                 }
             }
             else {
-                --component.life;
-                component.playSound();
-                if (!component.immortal && component.life >= 0)
-                    other.gameObject.GetComponent<Renderer>().material = ManagerGame.Instance.materials[component.life];
+                --brick.life;
+                brick.playSound();
+                if (!brick.immortal && brick.life >= 0)
+                    other.gameObject.GetComponent<Renderer>().material = ManagerGame.Instance.materials[brick.life];
             }
         } else if(other.collider.gameObject.tag == "Player") {
             ManagerGame.Instance.tick++;
@@ -157,12 +155,12 @@ public class Ball : MonoBehaviour
                     ManagerGame.Instance.addLine();
             }
             if (stick == false) {
-                    float num1 = this._collider.GetComponent<Collider>().transform.position.x - other.transform.position.x;
-                    float num2 = num1 / other.collider.bounds.size.x * 2f;
+                    float offset = _collider.GetComponent<Collider>().transform.position.x - other.transform.position.x;
+                    float ratio = offset / other.collider.bounds.size.x * 2f;
                     GetComponent<Rigidbody>().velocity = Vector3.zero;
-                    float num3 = (float) (this.MAXFORCE / 2) * num2;
-                    GetComponent<Rigidbody>().AddRelativeForce( -Vector3.left * num3);
-                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (float) (this.MAXFORCE - Mathf.Abs(num3)));
+                    float sideForce = MAXFORCE / 2 * ratio;
+                    GetComponent<Rigidbody>().AddRelativeForce( -Vector3.left * sideForce);
+                    GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (MAXFORCE - Mathf.Abs(sideForce)));
                     transform.position = new Vector3(other.contacts[0].point.x, ManagerGame.Instance.BALL_Y, -10f);
             } else {
                 _renderer.transform.localScale = Vector3.one;
@@ -172,13 +170,13 @@ public class Ball : MonoBehaviour
             }
         } else if(other.collider.gameObject.tag == "Wall")
         {
-            this.boing();
+            boing();
         }
     }
 
     public void boing() {
         boinging = true;
-        this.factor = 0.0f;
+        factor = 0.0f;
     }
 
     public void startStick() {
@@ -186,27 +184,27 @@ public class Ball : MonoBehaviour
     }
 
     public void stopStick() {
-        this.stick = false;
+        stick = false;
     }
 
     public void fire() {
-        this._renderer.SetActiveRecursively(false);
-        this._rendererfire.SetActiveRecursively(true);
+        _renderer.SetActiveRecursively(false);
+        _rendererfire.SetActiveRecursively(true);
     }
 
     public void stopFire() {
-        this._renderer.SetActiveRecursively(true);
-        this._rendererfire.SetActiveRecursively(false);
+        _renderer.SetActiveRecursively(true);
+        _rendererfire.SetActiveRecursively(false);
     }
 
     private void arrive() {
-        this.arriving = true;
-        this._renderer.transform.localScale = Vector3.zero;
+        arriving = true;
+        _renderer.transform.localScale = Vector3.zero;
     }
 
     public void disappear() {
         GetComponent<Rigidbody>().velocity = Vector3.zero;
-        this.factor = 0.0f;
-        this.disappearing = true;
+        factor = 0.0f;
+        disappearing = true;
     }
 }
