@@ -125,8 +125,7 @@ public class ManagerGame : MonoBehaviour
             ManagerGame.Instance.pause = true;
             ManagerUI.Instance.pauseFactor = 1;
 
-            Vector3 position = new Vector3(0, -340, -3);
-            ManagerUI.Instance.slider.transform.localPosition = position;
+            ManagerUI.Instance.slider.transform.localPosition = new Vector3(0, -340, -3);
             ManagerUI.Instance.pauseLoaded = false;
 
             PluginScript.Instance.changeDefaultPub(1);
@@ -174,16 +173,14 @@ public class ManagerGame : MonoBehaviour
     public void tryBonus(Vector2 poz)
     {
 
-        int sans = UnityEngine.Random.Range(0, 20);
-        if (sans == 1 || sans == 4)
+        int roll = UnityEngine.Random.Range(0, 20);
+        if (roll == 1 || roll == 4)
         {
             if (spawnerItems.objects.Count > 0)
             {
-                Vector3 position = new Vector3(poz.x, poz.y, (float)0.5);
-                Quaternion rotation = Quaternion.identity;
                 GameObject _item = spawnerItems.dequeue();
-                _item.transform.position = position;
-                _item.transform.rotation = rotation;
+                _item.transform.position = new Vector3(poz.x, poz.y, 0.5f);
+                _item.transform.rotation = Quaternion.identity;
                 _item.GetComponent<Item>().reset();
                 _item.SetActiveRecursively(true);
                 activeItems.Add(_item);
@@ -197,16 +194,14 @@ public class ManagerGame : MonoBehaviour
             }
 
         }
-        else if (sans == 2 || sans == 3)
+        else if (roll == 2 || roll == 3)
         {
 
             GameObject coin = spawnerCoins.dequeue();
             coin.SetActiveRecursively(true);
-            Vector3 position = new Vector3(poz.x, poz.y, (float)0.5);
-            coin.transform.position = position;
+            coin.transform.position = new Vector3(poz.x, poz.y, 0.5f);
 
-            Quaternion rotation = Quaternion.identity;
-            coin.transform.rotation = rotation;
+            coin.transform.rotation = Quaternion.identity;
 
         }
 
@@ -330,12 +325,12 @@ public class ManagerGame : MonoBehaviour
             GameObject _brick = spawnerBricks.dequeue();
             _brick.transform.position = point;
             _brick.transform.rotation = Quaternion.identity;
-            Brick __brick = _brick.GetComponent<Brick>();
+            Brick brickScript = _brick.GetComponent<Brick>();
             _brick.GetComponent<Collider>().isTrigger = true;
             int range = 1 + level_arcade / 8 < 4 ? 1 + level_arcade / 8 : 4;
-            __brick.life = UnityEngine.Random.Range(0, range);
-            __brick.y++;
-            _brick.GetComponent<Renderer>().material = materials[__brick.life];
+            brickScript.life = UnityEngine.Random.Range(0, range);
+            brickScript.y++;
+            _brick.GetComponent<Renderer>().material = materials[brickScript.life];
             _brick.transform.parent = level.transform;
             if (isFire)
             {
@@ -383,10 +378,10 @@ public class ManagerGame : MonoBehaviour
         {
             activeItems[i].SetActiveRecursively(false);
         }
-        GameObject[] arr1 = GameObject.FindGameObjectsWithTag("Cube");
-        foreach (GameObject g1 in arr1)
+        GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
+        foreach (GameObject cube in cubes)
         {
-            Brick brick = g1.GetComponent<Brick>();
+            Brick brick = cube.GetComponent<Brick>();
             brick.stopFire();
         }
 
@@ -446,8 +441,8 @@ public class ManagerGame : MonoBehaviour
         labelCoin.GetComponent<UILabel>().enabled = true;
         ManagerVars.Instance.setCoins(ManagerVars.instance.getCoins() + _coin);
         ManagerUI.Instance.setCoins(ManagerVars.instance.getCoins());
-        labelCoin.GetComponent<TweenPosition>().from.x = player.transform.position.x * 175 / (float)9.2;
-        labelCoin.GetComponent<TweenPosition>().to.x = player.transform.position.x * 175 / (float)9.2;
+        labelCoin.GetComponent<TweenPosition>().from.x = player.transform.position.x * 175 / 9.2f;
+        labelCoin.GetComponent<TweenPosition>().to.x = player.transform.position.x * 175 / 9.2f;
         labelCoin.GetComponents<TweenAlpha>()[0].Reset();
         labelCoin.GetComponents<TweenAlpha>()[0].enabled = true;
         labelCoin.GetComponent<TweenPosition>().Reset();
@@ -701,10 +696,10 @@ public class ManagerGame : MonoBehaviour
     {
         ManagerUI.Instance.removeBonus(ManagerItems.Instance.items[4]);
 
-        GameObject[] arr1 = GameObject.FindGameObjectsWithTag("Ball");
-        foreach (GameObject g1 in arr1)
+        GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+        foreach (GameObject ballObject in balls)
         {
-            Ball ball = g1.GetComponent<Ball>();
+            Ball ball = ballObject.GetComponent<Ball>();
             if (ball != null)
             {
                 ball.stopStick();
@@ -716,7 +711,7 @@ public class ManagerGame : MonoBehaviour
 
     public void startShoot()
     {
-        ((GameObject)player.gameObject).GetComponent<Player>().startShoot();
+        player.gameObject.GetComponent<Player>().startShoot();
         CancelInvoke("blinkShoot");
         CancelInvoke("stopShoot");
         Invoke("blinkShoot", DURATION_BONUS_SHOOT - ManagerUI.Instance.VAR_BLINK_TIME);
@@ -728,7 +723,7 @@ public class ManagerGame : MonoBehaviour
     }
     public void stopShoot()
     {
-        ((GameObject)player.gameObject).GetComponent<Player>().stopShoot();
+        player.gameObject.GetComponent<Player>().stopShoot();
         ManagerUI.Instance.removeBonus(ManagerItems.Instance.items[7]);
     }
 
@@ -743,15 +738,15 @@ public class ManagerGame : MonoBehaviour
         for (int i = 0; i < EXTRA_BALLS; i++)
         {
             var_balls++;
-            GameObject t1 = GameObject.FindGameObjectWithTag("Ball");
+            GameObject firstBall = GameObject.FindGameObjectWithTag("Ball");
 
-            GameObject ball2 = (GameObject)Instantiate(extra, t1.transform.localPosition, Quaternion.identity);
-            ball2.transform.position = t1.transform.position;
-            ball2.transform.position = new Vector3(t1.transform.position.x, t1.transform.position.y, -10);
+            GameObject ball2 = (GameObject)Instantiate(extra, firstBall.transform.localPosition, Quaternion.identity);
+            ball2.transform.position = firstBall.transform.position;
+            ball2.transform.position = new Vector3(firstBall.transform.position.x, firstBall.transform.position.y, -10);
             ball2.transform.rotation = Quaternion.identity;
-            int before = UnityEngine.Random.Range(500, 1000);
-            ball2.GetComponent<Rigidbody>().AddRelativeForce(-Vector3.left * before);
-            ball2.GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (1500 - Mathf.Abs(before)));
+            int sideForce = UnityEngine.Random.Range(500, 1000);
+            ball2.GetComponent<Rigidbody>().AddRelativeForce(-Vector3.left * sideForce);
+            ball2.GetComponent<Rigidbody>().AddRelativeForce(Vector3.up * (1500 - Mathf.Abs(sideForce)));
             ball2.GetComponent<Ball>().reset();
             ball2.GetComponent<Ball>().stopStick();
             ball2.SetActiveRecursively(true);
@@ -800,17 +795,17 @@ public class ManagerGame : MonoBehaviour
     {
         ManagerSkybox.Instance.fire();
         isFire = true;
-        GameObject[] arr1 = GameObject.FindGameObjectsWithTag("Cube");
-        foreach (GameObject g1 in arr1)
+        GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
+        foreach (GameObject cube in cubes)
         {
-            Brick brick = g1.GetComponent<Brick>();
+            Brick brick = cube.GetComponent<Brick>();
             brick.fire();
         }
 
-        GameObject[] arr2 = GameObject.FindGameObjectsWithTag("Ball");
-        foreach (GameObject g2 in arr2)
+        GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+        foreach (GameObject ballObject in balls)
         {
-            Ball ball = g2.GetComponent<Ball>();
+            Ball ball = ballObject.GetComponent<Ball>();
             if (ball != null)
             {
                 ball.fire();
@@ -830,17 +825,17 @@ public class ManagerGame : MonoBehaviour
     {
         ManagerSkybox.Instance.stopfire();
         isFire = false;
-        GameObject[] arr1 = GameObject.FindGameObjectsWithTag("Cube");
-        foreach (GameObject g1 in arr1)
+        GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
+        foreach (GameObject cube in cubes)
         {
-            Brick brick = g1.GetComponent<Brick>();
+            Brick brick = cube.GetComponent<Brick>();
             brick.stopFire();
         }
 
-        GameObject[] arr2 = GameObject.FindGameObjectsWithTag("Ball");
-        foreach (GameObject g2 in arr2)
+        GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+        foreach (GameObject ballObject in balls)
         {
-            Ball ball = g2.GetComponent<Ball>();
+            Ball ball = ballObject.GetComponent<Ball>();
             if (ball != null)
             {
                 ball.stopFire();
@@ -852,12 +847,12 @@ public class ManagerGame : MonoBehaviour
 
     public void startStick()
     {
-        GameObject[] arr1 = GameObject.FindGameObjectsWithTag("Ball");
-        foreach (GameObject g1 in arr1)
+        GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+        foreach (GameObject ballObject in balls)
         {
-            if (!g1.gameObject.name.Equals("Collider"))
+            if (!ballObject.gameObject.name.Equals("Collider"))
             {
-                Ball ball = g1.GetComponent<Ball>();
+                Ball ball = ballObject.GetComponent<Ball>();
                 ball.startStick();
             }
         }
@@ -988,7 +983,7 @@ public class ManagerGame : MonoBehaviour
 	public int tickBrickSound;
 	public Spawner spawnerCoins,spawnerBricks,spawnerBoom,spawnerBullets,spawnerItems;
 	public UILabel labelCoin;
-	public float LEFT=(float)-11.7,TOP=(float)2,WIDTH=(float)2.6;
+	public float LEFT=-11.7f,TOP=2f,WIDTH=2.6f;
 	public int HEIGHT=1;
-	public float PLAYER_Y=(float)-15,BALL_Y=(float)-14.5;
+	public float PLAYER_Y=-15f,BALL_Y=-14.5f;
 }
