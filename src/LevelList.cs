@@ -34,7 +34,7 @@ public class LevelList : MonoBehaviour {
 				if(stars >= 1){
 					((UISprite)newBtn.transform.FindChild("Star1").GetComponent<UISprite>()).enabled = true;
 				}
-			}else if(i == ManagerVars.instance.getMaxLevel()){
+			}else if(i == ManagerVars.Instance.getMaxLevel()){
 				newBtn.GetComponentInChildren<UISlicedSprite>().spriteName = "level_current";
 			}else{
 				newBtn.GetComponentInChildren<UISlicedSprite>().spriteName = "level_locked";
@@ -80,7 +80,7 @@ public class LevelList : MonoBehaviour {
 					((UISprite)btn.transform.FindChild("Star1").GetComponent<UISprite>()).enabled = true;
 				}
 				
-			}else if(i == ManagerVars.instance.getMaxLevel()){
+			}else if(i == ManagerVars.Instance.getMaxLevel()){
 				btn.GetComponentInChildren<UISlicedSprite>().spriteName = "level_current";
 			}else{
 				btn.GetComponentInChildren<UISlicedSprite>().spriteName = "level_locked";

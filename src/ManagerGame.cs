@@ -439,8 +439,8 @@ public class ManagerGame : MonoBehaviour
         labelCoin.gameObject.SetActiveRecursively(false);
         labelCoin.gameObject.SetActiveRecursively(true);
         labelCoin.GetComponent<UILabel>().enabled = true;
-        ManagerVars.Instance.setCoins(ManagerVars.instance.getCoins() + _coin);
-        ManagerUI.Instance.setCoins(ManagerVars.instance.getCoins());
+        ManagerVars.Instance.setCoins(ManagerVars.Instance.getCoins() + _coin);
+        ManagerUI.Instance.setCoins(ManagerVars.Instance.getCoins());
         labelCoin.GetComponent<TweenPosition>().from.x = player.transform.position.x * 175 / 9.2f;
         labelCoin.GetComponent<TweenPosition>().to.x = player.transform.position.x * 175 / 9.2f;
         labelCoin.GetComponents<TweenAlpha>()[0].Reset();

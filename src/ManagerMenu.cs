@@ -65,7 +65,7 @@ public class ManagerMenu : MonoBehaviour {
 
         PluginScript.Instance.track("menu");
 
-        if (ManagerVars.instance.goShop)
+        if (ManagerVars.Instance.goShop)
         {
             showShop();
 
@@ -148,7 +148,7 @@ public class ManagerMenu : MonoBehaviour {
         ManagerSounds.Instance.playSound(SoundType.SoundClick);
         PluginScript.Instance.track("menu/play");
 
-        ManagerVars.Instance.loadGPGPSCloud();
+        ManagerVars.Instance.loadGPGSCloud();
 
         showMode();
     }

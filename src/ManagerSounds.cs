@@ -32,7 +32,7 @@ public class ManagerSounds : MonoBehaviour {
 
     public void playSound(SoundType clip) 
 	{
-		if ( !ManagerVars.instance.soundEnabled )
+		if ( !ManagerVars.Instance.soundEnabled )
 		{
 			return;
 		}
@@ -60,7 +60,7 @@ public class ManagerSounds : MonoBehaviour {
 	
 	public void playMusic(SoundType clip, float fade=0) 
 	{
-		if ( !ManagerVars.instance.musicEnabled || noSound)
+		if ( !ManagerVars.Instance.musicEnabled || noSound)
 		{
 			return;
 		}

@@ -58,11 +58,6 @@ public class ManagerVars : MonoBehaviour
 		get { return current; }
 	}
 
-	public static ManagerVars instance
-	{
-		get { return current; }
-	}
-
 	void Awake()
 	{
 		if (current != null && current != this)
@@ -276,7 +271,7 @@ public class ManagerVars : MonoBehaviour
 		}
 	}
 
-	public void loadGPGPSCloud()
+	public void loadGPGSCloud()
 	{
 		AndroidPlugin.GameServices.Snapshots.open(SNAPSHOT);
 	}
@@ -329,7 +324,7 @@ public class ManagerVars : MonoBehaviour
 			|| DateTimeOffset.UtcNow.ToUnixTimeSeconds() - last >= GIFT_DELAY;
 	}
 
-	public void setLastRequesTime()
+	public void setLastRequestTime()
 	{
 		PlayerPrefs.SetString("lastRequest", "" + DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 	}

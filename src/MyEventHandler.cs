@@ -130,8 +130,8 @@ public class MyEventHandler : AndroidPlugin.EventHandler {
                 if (firstQuest != null) {
                     MenuHome.CurrentQuest = firstQuest;
 
-                    if (!ManagerVars.instance.newQuestShown) {
-                        ManagerVars.instance.newQuestShown = true;
+                    if (!ManagerVars.Instance.newQuestShown) {
+                        ManagerVars.Instance.newQuestShown = true;
                         FishScroll.Popup("New quests available", SoundType.SoundWall, true);
                     }
                 }
@@ -246,7 +246,7 @@ public class MyEventHandler : AndroidPlugin.EventHandler {
             {
                 PluginScript.Instance.track("gpgs/gift/claimed");
                 FishScroll.Popup("You received 10 coins from a friend !");
-                ManagerVars.Instance.setCoins(ManagerVars.instance.getCoins() + 10);
+                ManagerVars.Instance.setCoins(ManagerVars.Instance.getCoins() + 10);
             }
         } 
 
@@ -254,7 +254,7 @@ public class MyEventHandler : AndroidPlugin.EventHandler {
 
     public override void GameServices_onRequestSent(int result)
     {
-        ManagerVars.Instance.setLastRequesTime();
+        ManagerVars.Instance.setLastRequestTime();
 
     }
 

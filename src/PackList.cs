@@ -19,7 +19,7 @@ public class PackList : MonoBehaviour {
 			// locked, show the lock and have their button disabled.
 			if (i < ManagerVars.Instance.getMaxPack()){
 				((UISlicedSprite)item.GetComponentInChildren(typeof(UISlicedSprite))).spriteName = "pack_clear";
-			}else if (i == ManagerVars.instance.getMaxPack()){
+			}else if (i == ManagerVars.Instance.getMaxPack()){
 				((UISlicedSprite)item.GetComponentInChildren(typeof(UISlicedSprite))).spriteName = "pack_current";
 			}else{
 				((UISlicedSprite)item.GetComponentInChildren(typeof(UISlicedSprite))).spriteName = "pack_locked";
