@@ -26,13 +26,13 @@ public class LevelList : MonoBehaviour {
 				
 				int stars = ManagerVars.Instance.getStars(ManagerVars.Instance.getCurrentPack(),i);
 				if(stars >= 3){
-					((UISprite)newBtn.transform.FindChild("Star3").GetComponent<UISprite>()).enabled = true;
+					newBtn.transform.FindChild("Star3").GetComponent<UISprite>().enabled = true;
 				}
 				if(stars >= 2){
-					((UISprite)newBtn.transform.FindChild("Star2").GetComponent<UISprite>()).enabled = true;
+					newBtn.transform.FindChild("Star2").GetComponent<UISprite>().enabled = true;
 				}
 				if(stars >= 1){
-					((UISprite)newBtn.transform.FindChild("Star1").GetComponent<UISprite>()).enabled = true;
+					newBtn.transform.FindChild("Star1").GetComponent<UISprite>().enabled = true;
 				}
 			}else if(i == ManagerVars.Instance.getMaxLevel()){
 				newBtn.GetComponentInChildren<UISlicedSprite>().spriteName = "level_current";
@@ -44,9 +44,9 @@ public class LevelList : MonoBehaviour {
 			
 			UILabel label = newBtn.GetComponentInChildren<UILabel>();
 			
-			int num  = i+1;
+			int levelNumber  = i+1;
 			
-			label.text = (num<10?"0":string.Empty) + num;
+			label.text = (levelNumber<10?"0":string.Empty) + levelNumber;
 			
 			UIButtonMessage msg = newBtn.GetComponent<UIButtonMessage>();
 			msg.target = managerMenu;
@@ -60,9 +60,9 @@ public class LevelList : MonoBehaviour {
 		for(int i = 0; i < ManagerVars.Instance.LEVEL_PER_PACK; i++) {
 			GameObject btn = transform.GetChild(i).gameObject;
 			
-			((UISprite)btn.transform.FindChild("Star1").GetComponent<UISprite>()).enabled = false;
-			((UISprite)btn.transform.FindChild("Star2").GetComponent<UISprite>()).enabled = false;
-			((UISprite)btn.transform.FindChild("Star3").GetComponent<UISprite>()).enabled = false;
+			btn.transform.FindChild("Star1").GetComponent<UISprite>().enabled = false;
+			btn.transform.FindChild("Star2").GetComponent<UISprite>().enabled = false;
+			btn.transform.FindChild("Star3").GetComponent<UISprite>().enabled = false;
 			
 			
 			if(ManagerVars.Instance.getMaxPack() > ManagerVars.Instance.getCurrentPack() || i<ManagerVars.Instance.getMaxLevel()){
@@ -71,13 +71,13 @@ public class LevelList : MonoBehaviour {
 				
 				int stars = ManagerVars.Instance.getStars(ManagerVars.Instance.getCurrentPack(),i);
 				if(stars >= 3){
-					((UISprite)btn.transform.FindChild("Star3").GetComponent<UISprite>()).enabled = true;
+					btn.transform.FindChild("Star3").GetComponent<UISprite>().enabled = true;
 				}
 				if(stars >= 2){
-					((UISprite)btn.transform.FindChild("Star2").GetComponent<UISprite>()).enabled = true;
+					btn.transform.FindChild("Star2").GetComponent<UISprite>().enabled = true;
 				}
 				if(stars >= 1){
-					((UISprite)btn.transform.FindChild("Star1").GetComponent<UISprite>()).enabled = true;
+					btn.transform.FindChild("Star1").GetComponent<UISprite>().enabled = true;
 				}
 				
 			}else if(i == ManagerVars.Instance.getMaxLevel()){
@@ -86,12 +86,12 @@ public class LevelList : MonoBehaviour {
 				btn.GetComponentInChildren<UISlicedSprite>().spriteName = "level_locked";
 			}
 			
-			transform.GetChild(i).GetComponent<TweenPosition>().to.y = ((UIGrid)grid).transform.GetChild(i).transform.localPosition.y;
+			transform.GetChild(i).GetComponent<TweenPosition>().to.y = grid.transform.GetChild(i).transform.localPosition.y;
 			transform.GetChild(i).GetComponent<TweenPosition>().from.y = 500;
 			
 			
-			transform.GetChild(i).GetComponent<TweenPosition>().to.x = ((UIGrid)grid).transform.GetChild(i).transform.localPosition.x;
-			transform.GetChild(i).GetComponent<TweenPosition>().from.x = ((UIGrid)grid).transform.GetChild(i).transform.localPosition.x;
+			transform.GetChild(i).GetComponent<TweenPosition>().to.x = grid.transform.GetChild(i).transform.localPosition.x;
+			transform.GetChild(i).GetComponent<TweenPosition>().from.x = grid.transform.GetChild(i).transform.localPosition.x;
 			
 			transform.GetChild(i).GetComponent<TweenPosition>().Reset();
 			transform.GetChild(i).GetComponent<TweenPosition>().delay =  (ManagerVars.Instance.LEVEL_PER_PACK-i)*0.05f;

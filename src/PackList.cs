@@ -28,16 +28,16 @@ public class PackList : MonoBehaviour {
 			}
 
 
-			item.transform.parent = base.transform;
+			item.transform.parent = transform;
 			grid.repositionNow = true;
 			// Reparenting keeps world scale, so local scale is set back to 1 to match the grid.
 			item.transform.localScale = new Vector3(1,1,1);
-			GameObject.Destroy(((UIPanel)item.transform.GetComponent(typeof(UIPanel))));
+			GameObject.Destroy(item.transform.GetComponent(typeof(UIPanel)));
 
 			UILabel lblItem = (UILabel)item.GetComponentInChildren(typeof(UILabel));
-			int tmp = i+1;
+			int packNumber = i+1;
 			// Pack numbers shown to the player start at 1.
-			lblItem.text = TextManager.GetText("prefix_pack").Replace("%1s",""+tmp);
+			lblItem.text = TextManager.GetText("prefix_pack").Replace("%1s",""+packNumber);
 
 			UIButtonMessage msg = (UIButtonMessage)item.GetComponent(typeof(UIButtonMessage));
 			msg.target = managerMenu;
