@@ -181,7 +181,7 @@ public class AppOfTheDay : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		if (www.error == null) {
-			spriteButton.mainTexture = www.texture as Texture2D;
+			spriteButton.mainTexture = www.texture;
 			if(target!=null && !string.IsNullOrEmpty(callback)){
 				target.SendMessage(callback,SendMessageOptions.DontRequireReceiver);
 			}

@@ -627,8 +627,7 @@ public class ManagerMenu : MonoBehaviour {
         byte[] randomBytes = new byte[4];
         new System.Security.Cryptography.RNGCryptoServiceProvider().GetBytes(randomBytes);
         int value = (int)(System.BitConverter.ToUInt32(randomBytes, 0) % 2147483646u);
-        string s = "" + value;
-        return s;
+        return "" + value;
     }
 
     //GOOGLE PLAY GAMES
@@ -726,8 +725,8 @@ public class ManagerMenu : MonoBehaviour {
         {
             PluginScript.Instance.track("gpgs/gift/send");
 
-            string messageBase64 = "money";
-            byte[] request_bytes = ManagerVars.StrToByteArray(messageBase64);
+            string metadata = "money";
+            byte[] request_bytes = ManagerVars.StrToByteArray(metadata);
 
             byte[] png_bytes = ManagerVars.Instance.textureGift.EncodeToPNG();
 

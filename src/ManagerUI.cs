@@ -112,8 +112,7 @@ public class ManagerUI : MonoBehaviour {
             if( pauseFactor < 1)
             {
                 pauseFactor+= 0.05f;
-                Vector3 vector = new Vector3(0f, Mathf.Lerp( 400f, -340f, pauseFactor), -3f);
-                slider.transform.localPosition = vector;
+                slider.transform.localPosition = new Vector3(0f, Mathf.Lerp( 400f, -340f, pauseFactor), -3f);
             }
             else
             {
@@ -133,8 +132,7 @@ public class ManagerUI : MonoBehaviour {
             if( pauseFactor > 0f)
             {
                 pauseFactor-= 0.05f;
-                Vector3 vector = new Vector3( 0f, Mathf.Lerp( 400f, -340f, pauseFactor), -3f);
-                slider.transform.localPosition = vector;
+                slider.transform.localPosition = new Vector3( 0f, Mathf.Lerp( 400f, -340f, pauseFactor), -3f);
             }
             else
             {

@@ -219,9 +219,7 @@ public class Player : MonoBehaviour {
 			if(factorInverse <= 1){
 				factorInverse += 0.1f;
 				
-				var rot = container.transform.localRotation;
-				
-				rot = Quaternion.Euler(container.transform.localRotation.eulerAngles.x, Mathf.Lerp(angleOld, angleNew, factorInverse), container.transform.localRotation.eulerAngles.z);
+				var rot = Quaternion.Euler(container.transform.localRotation.eulerAngles.x, Mathf.Lerp(angleOld, angleNew, factorInverse), container.transform.localRotation.eulerAngles.z);
 				GetComponent<Renderer>().transform.localRotation = rot;
 			}else{
 				inversing = false;
@@ -269,40 +267,40 @@ public class Player : MonoBehaviour {
 			other.gameObject.GetComponent<Item>().disappear();
 			ManagerGame.Instance.reset = false;
 			
-			Item tmpI = other.gameObject.GetComponent<Item>();
-			if(tmpI.type.Equals(ManagerItems.types.BONUS_MULTIBALL)){
+			Item item = other.gameObject.GetComponent<Item>();
+			if(item.type.Equals(ManagerItems.types.BONUS_MULTIBALL)){
 				ManagerSounds.Instance.playSound(SoundType.SoundBonusBalls);
 				ManagerGame.Instance.extraBall();
-			}else if(tmpI.type.Equals(ManagerItems.types.BONUS_FIRE)){
+			}else if(item.type.Equals(ManagerItems.types.BONUS_FIRE)){
 				ManagerSounds.Instance.playSound(SoundType.SoundBonusFire);
 				ManagerGame.Instance.fire();
 				ManagerUI.Instance.addBonus(ManagerItems.Instance.items[1]);
-			}else if(tmpI.type.Equals(ManagerItems.types.BONUS_ENLARGE)){
+			}else if(item.type.Equals(ManagerItems.types.BONUS_ENLARGE)){
 				ManagerSounds.Instance.playSound(SoundType.SoundBonusEnlarge);
 				ManagerGame.Instance.enlargePlayer();
 				ManagerUI.Instance.addBonus(ManagerItems.Instance.items[2]);
-			}else if(tmpI.type.Equals(ManagerItems.types.MALUS_SMALL)){
+			}else if(item.type.Equals(ManagerItems.types.MALUS_SMALL)){
 				ManagerSounds.Instance.playSound(SoundType.SoundShrink);
 				ManagerGame.Instance.smallPlayer();
 				ManagerUI.Instance.addBonus(ManagerItems.Instance.items[3]);
-			}else if(tmpI.type.Equals(ManagerItems.types.BONUS_GLUE)){
+			}else if(item.type.Equals(ManagerItems.types.BONUS_GLUE)){
 				ManagerSounds.Instance.playSound(SoundType.SoundMagnet);
 				ManagerGame.Instance.startStick();
 				ManagerUI.Instance.addBonus(ManagerItems.Instance.items[4]);
-			}else if(tmpI.type.Equals(ManagerItems.types.BONUS_SAVER)){
+			}else if(item.type.Equals(ManagerItems.types.BONUS_SAVER)){
 				ManagerSounds.Instance.playSound(SoundType.SoundBonusRope);
 				ManagerGame.Instance.startSaver();
-			}else if(tmpI.type.Equals(ManagerItems.types.MALUS_INVERSE)){
+			}else if(item.type.Equals(ManagerItems.types.MALUS_INVERSE)){
 				ManagerSounds.Instance.playSound(SoundType.SoundInvert);
 				ManagerGame.Instance.startInverse();
 				ManagerUI.Instance.addBonus(ManagerItems.Instance.items[6]);
-			}else if(tmpI.type.Equals(ManagerItems.types.BONUS_SHOOT)){
+			}else if(item.type.Equals(ManagerItems.types.BONUS_SHOOT)){
 				ManagerSounds.Instance.playSound(SoundType.SoundBonusShot);
 				ManagerGame.Instance.startShoot();
 				ManagerUI.Instance.addBonus(ManagerItems.Instance.items[7]);
 			}
 			
-			if(tmpI.type.Equals(ManagerItems.types.MALUS_RENFORCE)){
+			if(item.type.Equals(ManagerItems.types.MALUS_RENFORCE)){
 				ManagerSounds.Instance.playSound(SoundType.SoundMalusBrick);
 				ManagerGame.Instance.renforce();
 			}
@@ -402,28 +400,28 @@ public class Player : MonoBehaviour {
 		
 		flameOn = false;
 		
-		TrailRenderer particle1 = player_left.GetComponent<TrailRenderer>();
-        if (particle1 != null){
-            particle1.enabled = false;
+		TrailRenderer trailLeft = player_left.GetComponent<TrailRenderer>();
+        if (trailLeft != null){
+            trailLeft.enabled = false;
 		}
 		
-		TrailRenderer particle2 = player_right.GetComponent<TrailRenderer>();
-        if (particle2 != null){
-            particle2.enabled = false;
+		TrailRenderer trailRight = player_right.GetComponent<TrailRenderer>();
+        if (trailRight != null){
+            trailRight.enabled = false;
         }
 	}
 	
 	public void startFlames(){
 		
 		flameOn = true;
-		TrailRenderer particle1 = player_left.GetComponent<TrailRenderer>();
-        if (particle1 != null){
-            particle1.enabled = true;
+		TrailRenderer trailLeft = player_left.GetComponent<TrailRenderer>();
+        if (trailLeft != null){
+            trailLeft.enabled = true;
 		}
 		
-		TrailRenderer particle2 = player_right.GetComponent<TrailRenderer>();
-        if (particle2 != null){
-            particle2.enabled = true;
+		TrailRenderer trailRight = player_right.GetComponent<TrailRenderer>();
+        if (trailRight != null){
+            trailRight.enabled = true;
         }
 	}
 }

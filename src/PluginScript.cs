@@ -210,8 +210,8 @@ public class PluginScript : MonoBehaviour
 	public void initPub(string adKey, AdProvider provider, AdType adType, AdPos adPos, PubChooser.DeviceType device)
 	{
 		if (!this.pub) return;
-		PubChooser.DeviceType currend = PubChooser.getDeviceType();
-		if (currend == device || adType.Equals(AdType.SQUARE))
+		PubChooser.DeviceType current = PubChooser.getDeviceType();
+		if (current == device || adType.Equals(AdType.SQUARE))
 		{
 			AndroidPlugin.Adskit.addAdView(adKey, provider, adType, adPos);
 		}
