@@ -76,8 +76,7 @@ public class FishScroll : MonoBehaviour {
 	}
 	
 	public static void Popup(string message, SoundType sound, bool icon) {
-		object[] array = queue.ToArray();
-		foreach(Message msg in array) {
+		foreach(Message msg in queue.ToArray()) {
 			if(msg.message.Equals(message)) {
 				return;
 			}

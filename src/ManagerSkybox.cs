@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ManagerSkybox : MonoBehaviour {
 	public Vector3 axe;
-	private float speedRotateUp = 3.1415927f;
+	private float speedRotateUp = Mathf.PI;
 	public float speed;
 	public bool rotate = false;
 	private static ManagerSkybox instance;

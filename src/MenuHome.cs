@@ -138,14 +138,13 @@ public class MenuHome : MonoBehaviour {
 
 	public void InitializeCurrentQuest()
 	{
-		GameObject questObject = currentQuestLabel;
-		if (questObject == null)
+		if (currentQuestLabel == null)
 		{
 			return;
 		}
 		
 		// questLabel is static, so the last MenuHome to initialise owns it.
-		questLabel = (UILabel) questObject.GetComponent(typeof(UILabel));		
+		questLabel = (UILabel) currentQuestLabel.GetComponent(typeof(UILabel));		
 	}
 
 
