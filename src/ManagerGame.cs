@@ -363,7 +363,7 @@ public class ManagerGame : MonoBehaviour
         player.removeInverse();
         if (isFire)
         {
-            ManagerSkybox.Instance.stopfire();
+            ManagerSkybox.Instance.stopFire();
             isFire = false;
         }
 
@@ -823,7 +823,7 @@ public class ManagerGame : MonoBehaviour
     }
     public void stopFire()
     {
-        ManagerSkybox.Instance.stopfire();
+        ManagerSkybox.Instance.stopFire();
         isFire = false;
         GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
         foreach (GameObject cube in cubes)

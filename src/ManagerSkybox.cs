@@ -105,7 +105,7 @@ public class ManagerSkybox : MonoBehaviour {
 		move = true;
 	}
 
-	public void stopfire()
+	public void stopFire()
 	{
 		if ( move )
 		{
